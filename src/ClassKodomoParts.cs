@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Graphics.PackedVector;
 using Microsoft.Xna.Framework.Storage;
 using DebugSample;
-using Graphics;
 using Xclna.Xna.Animation;
 
 namespace XNAseries2

@@ -148,4 +148,11 @@ namespace XNAseries2
             }
         }
     }
+
+    /// <summary>
+    /// 大型のネズミ系（tyuur, tank, gun, glutathione）: ClassNezumiParts と同じ作り
+    /// </summary>
+    public class ClassBigNezumiParts : ClassNezumiParts
+    {
+    }
 }

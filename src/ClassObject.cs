@@ -8,10 +8,6 @@ using Microsoft.Xna.Framework.Content;
 namespace XNAseries2
 {
     /// <summary>
-    /// Signature for a button's action: it takes no arguments and returns nothing.
-    /// </summary>
-    public delegate void delegateButton();
-    /// <summary>
     /// Position, size and texture offset of an on-screen button, together with its key and action.
     /// All numbers start at zero.
     /// </summary>

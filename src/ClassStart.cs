@@ -113,6 +113,16 @@ namespace XNAseries2
 
                     // Pone el menú menú.
                     Game1.menu = Menu.Menu;
+                    // MAP and WEB on the command line start here, once the loading is done.
+                    if (Game1.webFlag)
+                    {
+                        Game1.menu = Menu.Main;
+                        g.UpdateStage(0);
+                    }
+                    if (Game1.mapFlag)
+                    {
+                        Game1.menu = Menu.Map;
+                    }
 
                     // Si el fichero de datos contiene la opción de estar en pantalla completa, pone pantalla completa.
                     if (g.id.screenMode)

@@ -81,6 +81,10 @@ namespace XNAseries2
         /// </summary>
         Tree = 0x2000,
         /// <summary>
+        /// 空（視線判定用）
+        /// </summary>
+        Sky = 0x4000,
+        /// <summary>
         /// 弾丸
         /// </summary>
         ShotHit = 2335
@@ -223,7 +227,18 @@ namespace XNAseries2
         BodyHit = 0x8000,
         Laser = 0x10000,
         Boost = 0x20000,
-
+        /// <summary>
+        /// Kaiten is what SetAction installs for Rot; PlayerFit is CoreFit. The rest are set by
+        /// ClassMake and read by nothing, each on a bit of its own.
+        /// </summary>
+        Rot = Kaiten,
+        PlayerFit = CoreFit,
+        Run = 0x40000,
+        CLump = 0x80000,
+        BoostRot = 0x100000,
+        LookAt = 0x200000,
+        NeckRot = 0x400000,
+        BodyRot = 0x800000,
 
     }
 
@@ -260,7 +275,8 @@ namespace XNAseries2
     {
         Red,
         Blue,
-        Green
+        Green,
+        White
     }
 
     /// <summary>

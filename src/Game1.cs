@@ -289,14 +289,6 @@ namespace XNAseries2
 
         protected override void Initialize()
         {
-            if (webFlag)
-            {
-                menu = Menu.Main;
-            }
-            if (mapFlag)
-            {
-                menu = Menu.Map;
-            }
             base.Initialize();
         }
 
@@ -523,7 +515,7 @@ namespace XNAseries2
             #endregion
 
             dedStock.Clear();
-            if (field == 0 || field == 1)
+            if (field == 0)
             {
                 if (field == 0)
                 {
@@ -555,6 +547,7 @@ namespace XNAseries2
 
             str = sr.ReadLine();
             HEIGHT = float.Parse(str) / 2;
+            mapData.Add(str);
 
             faintCount = 0;
 
