@@ -9,7 +9,9 @@ namespace Xclna.Xna.Animation.ContentReaders
         protected override BasicPaletteEffect Read(ContentReader input, BasicPaletteEffect existingInstance)
         {
             IGraphicsDeviceService service = (IGraphicsDeviceService)input.ContentManager.ServiceProvider.GetService(typeof(IGraphicsDeviceService));
-            return existingInstance ?? new BasicPaletteEffect(service.GraphicsDevice);
+            BasicPaletteEffect effect = existingInstance ?? new BasicPaletteEffect(service.GraphicsDevice);
+            effect.Texture = input.ReadObject<Texture2D>();
+            return effect;
         }
     }
 }

@@ -97,7 +97,7 @@ namespace Microsoft.Xna.Framework.Graphics
             {
                 Effect e = p.Effect;
                 if (e == null) continue;
-                e.Begin();
+                e.Begin(saveStateMode);
                 if (e.CurrentTechnique != null)
                     foreach (EffectPass pass in e.CurrentTechnique.Passes) { pass.Begin(); pass.End(); }
                 e.End();

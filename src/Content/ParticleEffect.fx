@@ -1,0 +1,1 @@
+// Blank placeholder effect: no shader runs.

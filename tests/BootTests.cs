@@ -1,0 +1,24 @@
+using Microsoft.Xna.Framework.Input;
+using XNAseries2;
+using Xunit;
+
+namespace XNAseries2.Tests
+{
+    public class BootTests
+    {
+        public BootTests() => GameRun.NewProcess();
+
+        // J1: the start screen loads the settings, the audio, every model and the seven team cores,
+        // then opens the title menu.
+        [Fact]
+        public void BootReachesTheTitleWithTheTeamBuilt()
+        {
+            Game1 g = GameRun.Run((game, frame) => Game1.menu != Menu.Menu);
+            Assert.Equal(Menu.Menu, Game1.menu);
+            for (int i = 0; i < 7; i++) Assert.NotNull(g.team[i]);
+            Assert.Same(g.team[0], g.pd[0].core);
+            Assert.True(g.id.screenMode);
+            Assert.Equal(50, g.id.mouseSpeed);
+        }
+    }
+}
