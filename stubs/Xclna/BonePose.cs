@@ -29,7 +29,7 @@ namespace Xclna.Xna.Animation
         internal Matrix Update()
         {
             Matrix pose = PoseOf(CurrentController);
-            if (CurrentBlendController != null) pose = AnimationInfo.Lerp(pose, PoseOf(CurrentBlendController), BlendFactor);
+            if (CurrentBlendController != null) pose = Matrix.Lerp(pose, PoseOf(CurrentBlendController), BlendFactor);
             return CurrentTransform = pose;
         }
     }

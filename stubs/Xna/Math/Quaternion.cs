@@ -15,8 +15,6 @@ namespace Microsoft.Xna.Framework
 		public static Quaternion Identity => new Quaternion(0, 0, 0, 1);
 		public static Quaternion CreateFromAxisAngle(Vector3 axis, float angle) => new Quaternion(S.Quaternion.CreateFromAxisAngle(axis.N, angle));
 		public static Quaternion CreateFromRotationMatrix(Matrix m) => new Quaternion(S.Quaternion.CreateFromRotationMatrix(m.N));
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float amount) => new Quaternion(S.Quaternion.Slerp(a.N, b.N, amount));
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float amount) => new Quaternion(S.Quaternion.Lerp(a.N, b.N, amount));
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.N * b.N);
 		public static bool operator ==(Quaternion a, Quaternion b) => a.N == b.N;
