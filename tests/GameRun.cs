@@ -68,6 +68,6 @@ namespace XNAseries2.Tests
                 right ? ButtonState.Pressed : ButtonState.Released, ButtonState.Released, ButtonState.Released);
 
         public static string SavedFile(string name) =>
-            Path.Combine(Home, "SavedGames", "testhost", "ShiningBlood", "AllPlayers", name);
+            Path.Combine(Home, "SavedGames", "XNAseries2", "ShiningBlood", "AllPlayers", name);
     }
 }

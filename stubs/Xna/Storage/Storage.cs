@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace Microsoft.Xna.Framework.Storage
 {
@@ -9,20 +10,23 @@ namespace Microsoft.Xna.Framework.Storage
     {
         internal StorageDevice() { }
         public bool IsConnected => true;
+        // The game is the entry assembly, or (under a host that loads it, such as a test runner) the caller.
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public StorageContainer OpenContainer(string titleName)
         {
             if (string.IsNullOrEmpty(titleName)) throw new ArgumentNullException(nameof(titleName));
-            return new StorageContainer(titleName);
+            return new StorageContainer((Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly()).GetName().Name, titleName);
         }
     }
 
-    // Path is <Personal>/SavedGames/<entry assembly name>/<titleName>/AllPlayers ($HOME on Linux), created when missing.
+    // Path is <Personal>/SavedGames/<game assembly name>/<titleName>/AllPlayers ($HOME on Linux), created when missing.
     public sealed class StorageContainer : IDisposable
     {
-        internal StorageContainer(string titleName)
+        internal StorageContainer(string game, string titleName)
         {
-            string game = (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Name;
-            Path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SavedGames", game, titleName, "AllPlayers");
+            // On Linux that folder is $HOME, read here at each open (Mono reads it once per process).
+            string home = Environment.OSVersion.Platform == PlatformID.Unix ? Environment.GetEnvironmentVariable("HOME") : null;
+            Path = System.IO.Path.Combine(home ?? Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SavedGames", game, titleName, "AllPlayers");
             Directory.CreateDirectory(Path);
         }
         public string Path { get; }
