@@ -34,6 +34,11 @@ namespace XNAseries2.Tests
             Home = Path.Combine(Path.GetTempPath(), "xnaseries2-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("HOME", Home);
+            ResetStatics();
+        }
+
+        static void ResetStatics()
+        {
             Game1.menu = Menu.Start;
             Game1.initFlag = true;
             Game1.webFlag = Game1.mapFlag = Game1.senddata = false;
@@ -67,7 +72,16 @@ namespace XNAseries2.Tests
                 left ? ButtonState.Pressed : ButtonState.Released, ButtonState.Released,
                 right ? ButtonState.Pressed : ButtonState.Released, ButtonState.Released, ButtonState.Released);
 
-        public static string SavedFile(string name) =>
-            Path.Combine(Home, "SavedGames", "XNAseries2", "ShiningBlood", "AllPlayers", name);
+        // The game names its own container: a first boot opens (creates) it.
+        public static string SavedFile(string name)
+        {
+            string saved = Path.Combine(Home, "SavedGames");
+            if (!Directory.Exists(saved))
+            {
+                Run((g, frame) => Game1.menu != Menu.Menu);
+                ResetStatics();
+            }
+            return Path.Combine(Directory.GetDirectories(saved, "AllPlayers", SearchOption.AllDirectories)[0], name);
+        }
     }
 }
