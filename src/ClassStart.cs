@@ -113,15 +113,19 @@ namespace XNAseries2
 
                     // Pone el menú menú.
                     Game1.menu = Menu.Menu;
-                    // MAP and WEB on the command line start here, once the loading is done.
+                    // MAP and WEB on the command line start here, once the loading is done: WEB as
+                    // title entry 2 does (one player), MAP with the view and sky its Draw uses.
                     if (Game1.webFlag)
                     {
+                        Game1.vsFlag = false;
                         Game1.menu = Menu.Main;
                         g.UpdateStage(0);
                     }
                     if (Game1.mapFlag)
                     {
                         Game1.menu = Menu.Map;
+                        g.nowPlayer = g.pd[0];
+                        g.sky = Game1.content.Load<Sky>("Content/sky1");
                     }
 
                     // Si el fichero de datos contiene la opción de estar en pantalla completa, pone pantalla completa.
