@@ -125,14 +125,13 @@ namespace XNAseries2
             Vector2 p;
  
             // SaveStateMode.None leaves the state set by this batch in place after End.
-            // ClassTool.DrawButton runs after it.
             g.spBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Texture, SaveStateMode.None);
             p = new Vector2(0f, 0f);
             p = new Vector2(mouseX, mouseY);
             g.spBatch.Draw(g.classMake.mousetexture, p, Color.White);
-            g.spBatch.End();
 
             ClassTool.DrawButton(g, true);
+            g.spBatch.End();
         }
 
         /// <summary>
