@@ -517,10 +517,7 @@ namespace XNAseries2
             dedStock.Clear();
             if (field == 0)
             {
-                if (field == 0)
-                {
-                    lastField = 0;
-                }
+                lastField = 0;
                 targetlist.Clear();
                 player.Clear();
             }
