@@ -5,16 +5,12 @@ namespace Microsoft.Xna.Framework.Audio
     {
         public Vector3 Position { get; set; }
         public Vector3 Up { get; set; } = Vector3.Up;
-        public Vector3 Forward { get; set; } = Vector3.Forward;
-        public Vector3 Velocity { get; set; }
     }
 
     public class AudioEmitter
     {
         public Vector3 Position { get; set; }
         public Vector3 Up { get; set; } = Vector3.Up;
-        public Vector3 Forward { get; set; } = Vector3.Forward;
-        public Vector3 Velocity { get; set; }
         public float DopplerScale { get; set; } = 1f;
     }
 }

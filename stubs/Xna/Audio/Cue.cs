@@ -3,17 +3,15 @@ using System;
 
 namespace Microsoft.Xna.Framework.Audio
 {
-    public enum AudioStopOptions { AsAuthored, Immediate }
+    public enum AudioStopOptions { AsAuthored }
 
     public class Cue : IDisposable
     {
-        enum State { Prepared, Playing, Paused, Stopped }
+        enum State { Prepared, Playing, Stopped }
         State state;
         internal Cue(string name) { Name = name; }
         public string Name { get; }
-        public bool IsPrepared => state == State.Prepared && !IsDisposed;
-        public bool IsPlaying => state == State.Playing || state == State.Paused;
-        public bool IsPaused => state == State.Paused;
+        public bool IsPlaying => state == State.Playing;
         public bool IsStopped => state == State.Stopped;
         public bool IsDisposed { get; private set; }
         void Check() { if (IsDisposed) throw new ObjectDisposedException(nameof(Cue), Name); }
@@ -23,8 +21,8 @@ namespace Microsoft.Xna.Framework.Audio
             if (state != State.Prepared) throw new InvalidOperationException("The cue has already been played.");
             state = State.Playing;
         }
-        public void Pause() { Check(); if (state == State.Playing) state = State.Paused; }
-        public void Resume() { Check(); if (state == State.Paused) state = State.Playing; }
+        // Nothing pauses a cue here, so there is nothing to resume.
+        public void Resume() { Check(); }
         public void Stop(AudioStopOptions options) { Check(); state = State.Stopped; }
         public void Apply3D(AudioListener listener, AudioEmitter emitter)
         {

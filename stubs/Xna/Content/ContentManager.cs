@@ -10,9 +10,7 @@ namespace Microsoft.Xna.Framework.Content
 {
     public class ContentLoadException : Exception
     {
-        public ContentLoadException() { }
         public ContentLoadException(string message) : base(message) { }
-        public ContentLoadException(string message, Exception innerException) : base(message, innerException) { }
     }
 
     // An asset NAME is the file NAME.png (textures), NAME.x (models, see XFile), NAME.fx (effects, content ignored)
@@ -72,7 +70,7 @@ namespace Microsoft.Xna.Framework.Content
             else
             {
                 ContentTypeReader reader = FindReader(t => t == type) ?? throw new ContentLoadException($"Error loading \"{name}\": no ContentTypeReader for {type}.");
-                using (ContentReader input = new ContentReader(this, name, File.OpenRead(file))) asset = reader.Read(input, null);
+                using (ContentReader input = new ContentReader(this, File.OpenRead(file))) asset = reader.Read(input, null);
             }
             Track(asset);
             return asset;

@@ -7,14 +7,9 @@ namespace Microsoft.Xna.Framework.Content
 {
     public sealed class ContentReader : BinaryReader
     {
-        internal ContentReader(ContentManager contentManager, string assetName, Stream input) : base(input)
-        {
-            ContentManager = contentManager;
-            AssetName = assetName;
-        }
+        internal ContentReader(ContentManager contentManager, Stream input) : base(input) { ContentManager = contentManager; }
 
         public ContentManager ContentManager { get; }
-        public string AssetName { get; }
 
         // A placeholder holds one asset name per line: the next line is loaded through the ContentManager
         // (so it is cached and shared); at the end of the file the object is default(T).

@@ -88,7 +88,7 @@ namespace Microsoft.Xna.Framework.Content
                 .Where(c => c.Type == "Material").ToList();
             if (mats.Count == 0) mats.Add(null);
             var parts = mats.Select(m => new ModelMeshPart(CreateEffect(content, assetName, m))).ToList();
-            return new ModelMesh(mesh.Name ?? "", bone, new BoundingSphere(center, radius), parts);
+            return new ModelMesh(bone, new BoundingSphere(center, radius), parts);
         }
 
         static Effect CreateEffect(ContentManager content, string assetName, Node material)
@@ -100,7 +100,7 @@ namespace Microsoft.Xna.Framework.Content
                 string name = ei.Data[0];
                 ContentTypeReader reader = ContentManager.FindReader(t => t.Name == name)
                     ?? throw new ContentLoadException($"Error loading \"{assetName}\": no ContentTypeReader for the effect {name}.");
-                using (var input = new ContentReader(content, assetName, new MemoryStream()))
+                using (var input = new ContentReader(content, new MemoryStream()))
                     effect = (Effect)reader.Read(input, null);
             }
             else effect = new BasicEffect(content.Device, null);

@@ -49,7 +49,7 @@ namespace Microsoft.Xna.Framework
             Window.Form.Show();
             Initialize();
             Stopwatch clock = Stopwatch.StartNew();
-            TimeSpan next = TimeSpan.Zero, last = TimeSpan.Zero, total = TimeSpan.Zero;
+            TimeSpan next = TimeSpan.Zero, last = TimeSpan.Zero;
             for (int skipped = 0; ; )
             {
                 Application.DoEvents();
@@ -64,8 +64,7 @@ namespace Microsoft.Xna.Framework
                 // More than a step behind: catch up with Updates only, dropping the backlog past ten steps.
                 bool slow = IsFixedTimeStep && now - next > step;
                 next = slow && now - next > TimeSpan.FromTicks(step.Ticks * 10) ? now : next + step;
-                total += step;
-                GameTime gameTime = new GameTime(now, now - last, total, step) { IsRunningSlowly = slow };
+                GameTime gameTime = new GameTime(step);
                 last = now;
                 Update(gameTime);
                 Keyboard.EndFrame();

@@ -5,19 +5,9 @@ namespace Microsoft.Xna.Framework
 {
     public class GameTime
     {
-        public GameTime(TimeSpan totalRealTime, TimeSpan elapsedRealTime, TimeSpan totalGameTime, TimeSpan elapsedGameTime)
-        {
-            TotalRealTime = totalRealTime;
-            ElapsedRealTime = elapsedRealTime;
-            TotalGameTime = totalGameTime;
-            ElapsedGameTime = elapsedGameTime;
-        }
+        internal GameTime(TimeSpan elapsedGameTime) { ElapsedGameTime = elapsedGameTime; }
 
-        public TimeSpan TotalRealTime { get; }
-        public TimeSpan ElapsedRealTime { get; }
-        public TimeSpan TotalGameTime { get; }
         public TimeSpan ElapsedGameTime { get; }
-        public bool IsRunningSlowly { get; internal set; }
     }
 
     public enum PlayerIndex { One, Two, Three, Four }

@@ -66,7 +66,7 @@ namespace Microsoft.Xna.Framework
             pp.BackBufferWidth = PreferredBackBufferWidth;
             pp.BackBufferHeight = PreferredBackBufferHeight;
             pp.IsFullScreen = IsFullScreen;
-            GraphicsDevice.Viewport = new Viewport { X = 0, Y = 0, Width = PreferredBackBufferWidth, Height = PreferredBackBufferHeight, MinDepth = 0, MaxDepth = 1 };
+            GraphicsDevice.Viewport = new Viewport { Width = PreferredBackBufferWidth, Height = PreferredBackBufferHeight };
         }
 
         public void ToggleFullScreen()

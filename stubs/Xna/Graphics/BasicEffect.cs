@@ -22,7 +22,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public Matrix View { get => Parameters["View"].GetValueMatrix(); set => Parameters["View"].SetValue(value); }
         public Matrix Projection { get => Parameters["Projection"].GetValueMatrix(); set => Parameters["Projection"].SetValue(value); }
         public Vector3 DiffuseColor { get => V3("DiffuseColor"); set => Parameters["DiffuseColor"].SetValue(value); }
-        public Vector3 EmissiveColor { get => V3("EmissiveColor"); set => Parameters["EmissiveColor"].SetValue(value); }
         public Vector3 SpecularColor { get => V3("SpecularColor"); set => Parameters["SpecularColor"].SetValue(value); }
         public float SpecularPower { get => F("SpecularPower"); set => Parameters["SpecularPower"].SetValue(value); }
         public float Alpha { get => F("Alpha"); set => Parameters["Alpha"].SetValue(value); }
@@ -32,8 +31,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public Vector3 FogColor { get => V3("FogColor"); set => Parameters["FogColor"].SetValue(value); }
         public float FogStart { get => F("FogStart"); set => Parameters["FogStart"].SetValue(value); }
         public float FogEnd { get => F("FogEnd"); set => Parameters["FogEnd"].SetValue(value); }
-        public bool TextureEnabled { get => B("TextureEnabled"); set => Parameters["TextureEnabled"].SetValue(value); }
-        public Texture2D Texture { get => Parameters["BasicTexture"].GetValueTexture2D(); set => Parameters["BasicTexture"].SetValue(value); }
 
         public BasicDirectionalLight DirectionalLight0 => light0 ??= new BasicDirectionalLight(Parameters, "DirLight0");
         public BasicDirectionalLight DirectionalLight1 => light1 ??= new BasicDirectionalLight(Parameters, "DirLight1");

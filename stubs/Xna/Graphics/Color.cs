@@ -1,15 +1,11 @@
 // Stand-in for the XNA Framework 3.1 (not the real library): Color (RGBA bytes).
-using System;
-
 namespace Microsoft.Xna.Framework.Graphics
 {
-	[Serializable]
 	public struct Color
 	{
 		public byte R, G, B, A;
 		public Color(byte r, byte g, byte b) : this(r, g, b, 255) { }
 		public Color(byte r, byte g, byte b, byte a) { R = r; G = g; B = b; A = a; }
-		public Vector3 ToVector3() => new Vector3(R / 255f, G / 255f, B / 255f);
 		public Vector4 ToVector4() => new Vector4(R / 255f, G / 255f, B / 255f, A / 255f);
 
 		public static Color White => new Color(255, 255, 255);
@@ -17,11 +13,5 @@ namespace Microsoft.Xna.Framework.Graphics
 		public static Color Gray => new Color(128, 128, 128);
 		public static Color DarkGray => new Color(169, 169, 169);
 		public static Color LightGray => new Color(211, 211, 211);
-
-		public static bool operator ==(Color a, Color b) => a.R == b.R && a.G == b.G && a.B == b.B && a.A == b.A;
-		public static bool operator !=(Color a, Color b) => !(a == b);
-		public override bool Equals(object obj) => obj is Color c && this == c;
-		public override int GetHashCode() => R | G << 8 | B << 16 | A << 24;
-		public override string ToString() => $"{{R:{R} G:{G} B:{B} A:{A}}}";
 	}
 }

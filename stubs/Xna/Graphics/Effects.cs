@@ -80,27 +80,14 @@ namespace Microsoft.Xna.Framework.Graphics
         public void SetValue(Texture value) { this.value = value; }
         public void SetValue(float[] value) { this.value = value?.Clone(); }
         public void SetValue(Vector2[] value) { this.value = value?.Clone(); }
-        public void SetValue(Matrix[] value) { this.value = value?.Clone(); }
 
         public bool GetValueBoolean() => Get<bool>();
         public float GetValueSingle() => Get<float>();
-        public Vector2 GetValueVector2() => Get<Vector2>();
         public Vector3 GetValueVector3() => Get<Vector3>();
-        public Vector4 GetValueVector4() => Get<Vector4>();
         public Matrix GetValueMatrix() => Get<Matrix>();
-        public Texture2D GetValueTexture2D() => Get<Texture2D>();
-        public float[] GetValueSingleArray(int count) => Take(Get<float[]>(), count);
-        public Vector2[] GetValueVector2Array(int count) => Take(Get<Vector2[]>(), count);
 
         // Unset reads as zero, like an untouched shader constant; numbers convert, other mismatches throw InvalidCastException.
         T Get<T>() => value is T t ? t : value == null ? default : (T)Convert.ChangeType(value, typeof(T));
-
-        static T[] Take<T>(T[] values, int count)
-        {
-            T[] result = new T[count];
-            if (values != null) Array.Copy(values, result, Math.Min(count, values.Length));
-            return result;
-        }
 
         internal void CopyFrom(EffectParameter source) { value = source.value is Array a ? a.Clone() : source.value; }
     }
@@ -126,7 +113,6 @@ namespace Microsoft.Xna.Framework.Graphics
             }
         }
 
-        public int Count => list.Count;
         public IEnumerator<EffectParameter> GetEnumerator() => list.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -164,7 +150,6 @@ namespace Microsoft.Xna.Framework.Graphics
             }
         }
 
-        public int Count => list.Count;
         public IEnumerator<EffectTechnique> GetEnumerator() => list.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -191,7 +176,6 @@ namespace Microsoft.Xna.Framework.Graphics
         internal EffectPassCollection(params EffectPass[] passes) { this.passes = passes; }
 
         public EffectPass this[int index] => passes[index];
-        public int Count => passes.Length;
         public IEnumerator<EffectPass> GetEnumerator() => ((IEnumerable<EffectPass>)passes).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

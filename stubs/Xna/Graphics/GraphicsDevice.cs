@@ -21,12 +21,9 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public struct Viewport
     {
-        public int X { get; set; }
         public int Y { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
-        public float MinDepth { get; set; }
-        public float MaxDepth { get; set; }
     }
 
     public abstract class GraphicsResource : IDisposable
@@ -58,7 +55,7 @@ namespace Microsoft.Xna.Framework.Graphics
         public VertexDeclaration VertexDeclaration { get; set; }
         public bool IsDisposed { get; private set; }
 
-        static Viewport FullViewport(int width, int height) => new Viewport { Width = width, Height = height, MaxDepth = 1 };
+        static Viewport FullViewport(int width, int height) => new Viewport { Width = width, Height = height };
 
         public void Clear(ClearOptions options, Color color, float depth, int stencil)
         {
@@ -79,8 +76,6 @@ namespace Microsoft.Xna.Framework.Graphics
                 Viewport = renderTarget == null ? FullViewport(PresentationParameters.BackBufferWidth, PresentationParameters.BackBufferHeight)
                     : FullViewport(renderTarget.Width, renderTarget.Height);
         }
-
-        public RenderTarget GetRenderTarget(int renderTargetIndex) => renderTargets[renderTargetIndex];
 
         internal bool IsRenderTargetSet(RenderTarget target) => Array.IndexOf(renderTargets, target) >= 0;
 

@@ -15,7 +15,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public ModelBoneCollection Bones { get; }
         public ModelMeshCollection Meshes { get; }
-        public ModelBone Root => Bones.Count > 0 ? Bones[0] : null;
         public object Tag { get; set; }
 
         // Bones are stored parents first, so one pass composes each local transform with its parent's absolute one.
@@ -30,56 +29,38 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public sealed class ModelBone
     {
-        internal readonly List<ModelBone> children = new List<ModelBone>();
         internal ModelBone(string name, int index, ModelBone parent, Matrix transform)
         {
             Name = name; Index = index; Parent = parent; Transform = transform;
-            Children = new ModelBoneCollection(children);
-            parent?.children.Add(this);
         }
 
         public string Name { get; }
         public int Index { get; }
         public ModelBone Parent { get; }
-        public ModelBoneCollection Children { get; }
         public Matrix Transform { get; set; }
     }
 
     public sealed class ModelBoneCollection : ReadOnlyCollection<ModelBone>
     {
         internal ModelBoneCollection(IList<ModelBone> list) : base(list) { }
-
-        public ModelBone this[string boneName]
-        {
-            get { return TryGetValue(boneName, out ModelBone b) ? b : throw new KeyNotFoundException(boneName); }
-        }
-
-        public bool TryGetValue(string boneName, out ModelBone value)
-        {
-            foreach (ModelBone b in this) if (b.Name == boneName) { value = b; return true; }
-            value = null;
-            return false;
-        }
     }
 
     public sealed class ModelMesh
     {
         readonly List<Effect> effects = new List<Effect>();
-        internal ModelMesh(string name, ModelBone parentBone, BoundingSphere boundingSphere, List<ModelMeshPart> parts)
+        internal ModelMesh(ModelBone parentBone, BoundingSphere boundingSphere, List<ModelMeshPart> parts)
         {
-            Name = name; ParentBone = parentBone; BoundingSphere = boundingSphere;
+            ParentBone = parentBone; BoundingSphere = boundingSphere;
             Effects = new ModelEffectCollection(effects);
             MeshParts = new ModelMeshPartCollection(parts);
             foreach (ModelMeshPart p in parts) p.mesh = this;
             UpdateEffects();
         }
 
-        public string Name { get; }
         public ModelBone ParentBone { get; }
         public BoundingSphere BoundingSphere { get; }
         public ModelEffectCollection Effects { get; }
         public ModelMeshPartCollection MeshParts { get; }
-        public object Tag { get; set; }
 
         // Effects lists each distinct effect of the parts, so it follows every part.Effect replacement.
         internal void UpdateEffects()

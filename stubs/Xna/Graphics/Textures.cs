@@ -25,11 +25,9 @@ namespace Microsoft.Xna.Framework.Graphics
             CheckSize(height, nameof(height));
             Width = width;
             Height = height;
-            Format = format;
         }
         public int Width { get; }
         public int Height { get; }
-        public SurfaceFormat Format { get; }
     }
 
     public class TextureCube : Texture
@@ -38,11 +36,7 @@ namespace Microsoft.Xna.Framework.Graphics
             : base(graphicsDevice, numberLevels)
         {
             CheckSize(edgeLength, nameof(edgeLength));
-            Size = edgeLength;
-            Format = format;
         }
-        public int Size { get; }
-        public SurfaceFormat Format { get; }
     }
 
     public class ResolveTexture2D : Texture2D
@@ -62,14 +56,10 @@ namespace Microsoft.Xna.Framework.Graphics
             Width = width;
             Height = height;
             Format = format;
-            MultiSampleType = multiSampleType;
-            MultiSampleQuality = multiSampleQuality;
         }
         public int Width { get; }
         public int Height { get; }
         public SurfaceFormat Format { get; }
-        public MultiSampleType MultiSampleType { get; }
-        public int MultiSampleQuality { get; }
     }
 
     public class RenderTarget2D : RenderTarget

@@ -9,7 +9,6 @@ namespace Microsoft.Xna.Framework.Input
 
     public struct GamePadState
     {
-        public bool IsConnected { get; }
         public GamePadButtons Buttons { get; }
         public GamePadThumbSticks ThumbSticks { get; }
         public GamePadTriggers Triggers { get; }

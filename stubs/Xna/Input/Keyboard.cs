@@ -23,8 +23,6 @@ namespace Microsoft.Xna.Framework.Input
         public KeyboardState(params Keys[] keys) { this.keys = (Keys[])keys.Clone(); }
 
         public bool IsKeyDown(Keys key) => keys != null && Array.IndexOf(keys, key) >= 0;
-        public bool IsKeyUp(Keys key) => !IsKeyDown(key);
-        public Keys[] GetPressedKeys() => keys == null ? new Keys[0] : (Keys[])keys.Clone();
     }
 
     public static class Keyboard

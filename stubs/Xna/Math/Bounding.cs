@@ -4,7 +4,6 @@ using S = System.Numerics;
 
 namespace Microsoft.Xna.Framework
 {
-	[Serializable]
 	public struct Plane
 	{
 		public Vector3 Normal;
@@ -12,30 +11,23 @@ namespace Microsoft.Xna.Framework
 		public Plane(Vector3 normal, float d) { Normal = normal; D = d; }
 		internal S.Plane N => new S.Plane(Normal.N, D);
 		public float DotCoordinate(Vector3 value) => Vector3.Dot(Normal, value) + D;
-		public override string ToString() => $"{{Normal:{Normal} D:{D}}}";
 	}
 
-	[Serializable]
 	public struct BoundingSphere
 	{
 		public Vector3 Center;
 		public float Radius;
 		public BoundingSphere(Vector3 center, float radius) { Center = center; Radius = radius; }
 		public bool Intersects(BoundingSphere other) => Vector3.DistanceSquared(Center, other.Center) <= (Radius + other.Radius) * (Radius + other.Radius);
-		public override string ToString() => $"{{Center:{Center} Radius:{Radius}}}";
 	}
 
-	[Serializable]
 	public struct BoundingBox
 	{
 		public Vector3 Min, Max;
-		public BoundingBox(Vector3 min, Vector3 max) { Min = min; Max = max; }
 		public bool Intersects(BoundingBox b) => Min.X <= b.Max.X && Max.X >= b.Min.X && Min.Y <= b.Max.Y && Max.Y >= b.Min.Y && Min.Z <= b.Max.Z && Max.Z >= b.Min.Z;
 		public bool Intersects(BoundingSphere s) => Vector3.DistanceSquared(Vector3.Clamp(s.Center, Min, Max), s.Center) <= s.Radius * s.Radius;
-		public override string ToString() => $"{{Min:{Min} Max:{Max}}}";
 	}
 
-	[Serializable]
 	public struct Ray
 	{
 		public Vector3 Position, Direction;
@@ -61,6 +53,5 @@ namespace Microsoft.Xna.Framework
 			}
 			return tMin;
 		}
-		public override string ToString() => $"{{Position:{Position} Direction:{Direction}}}";
 	}
 }

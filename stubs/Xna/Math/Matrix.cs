@@ -1,10 +1,8 @@
 // Stand-in for the XNA Framework 3.1 (not the real library): Matrix (row vectors, right-handed; maths done by System.Numerics).
-using System;
 using S = System.Numerics;
 
 namespace Microsoft.Xna.Framework
 {
-	[Serializable]
 	public struct Matrix
 	{
 		public float M11, M12, M13, M14, M21, M22, M23, M24, M31, M32, M33, M34, M41, M42, M43, M44;
@@ -20,9 +18,7 @@ namespace Microsoft.Xna.Framework
 
 		public static Matrix Identity => new Matrix(S.Matrix4x4.Identity);
 		public Vector3 Right { get => new Vector3(M11, M12, M13); set { M11 = value.X; M12 = value.Y; M13 = value.Z; } }
-		public Vector3 Left { get => -Right; set => Right = -value; }
 		public Vector3 Up { get => new Vector3(M21, M22, M23); set { M21 = value.X; M22 = value.Y; M23 = value.Z; } }
-		public Vector3 Down { get => -Up; set => Up = -value; }
 		public Vector3 Backward { get => new Vector3(M31, M32, M33); set { M31 = value.X; M32 = value.Y; M33 = value.Z; } }
 		public Vector3 Forward { get => -Backward; set => Backward = -value; }
 		public Vector3 Translation { get => new Vector3(M41, M42, M43); set { M41 = value.X; M42 = value.Y; M43 = value.Z; } }
@@ -44,11 +40,5 @@ namespace Microsoft.Xna.Framework
 		public static Matrix Lerp(Matrix a, Matrix b, float amount) => new Matrix(S.Matrix4x4.Lerp(a.N, b.N, amount));
 
 		public static Matrix operator *(Matrix a, Matrix b) => new Matrix(a.N * b.N);
-		public static bool operator ==(Matrix a, Matrix b) => a.N == b.N;
-		public static bool operator !=(Matrix a, Matrix b) => !(a == b);
-		public override bool Equals(object obj) => obj is Matrix m && this == m;
-		public override int GetHashCode() => N.GetHashCode();
-		public override string ToString() => $"{{ {{M11:{M11} M12:{M12} M13:{M13} M14:{M14}}} {{M21:{M21} M22:{M22} M23:{M23} M24:{M24}}} "
-			+ $"{{M31:{M31} M32:{M32} M33:{M33} M34:{M34}}} {{M41:{M41} M42:{M42} M43:{M43} M44:{M44}}} }}";
 	}
 }

@@ -1,10 +1,8 @@
 // Stand-in for the XNA Framework 3.1 (not the real library): Quaternion (maths done by System.Numerics).
-using System;
 using S = System.Numerics;
 
 namespace Microsoft.Xna.Framework
 {
-	[Serializable]
 	public struct Quaternion
 	{
 		public float X, Y, Z, W;
@@ -17,10 +15,5 @@ namespace Microsoft.Xna.Framework
 		public static Quaternion CreateFromRotationMatrix(Matrix m) => new Quaternion(S.Quaternion.CreateFromRotationMatrix(m.N));
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.N * b.N);
-		public static bool operator ==(Quaternion a, Quaternion b) => a.N == b.N;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-		public override bool Equals(object obj) => obj is Quaternion q && this == q;
-		public override int GetHashCode() => N.GetHashCode();
-		public override string ToString() => $"{{X:{X} Y:{Y} Z:{Z} W:{W}}}";
 	}
 }

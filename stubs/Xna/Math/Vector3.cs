@@ -1,10 +1,8 @@
 // Stand-in for the XNA Framework 3.1 (not the real library): Vector3 (maths done by System.Numerics).
-using System;
 using S = System.Numerics;
 
 namespace Microsoft.Xna.Framework
 {
-	[Serializable]
 	public struct Vector3
 	{
 		public float X, Y, Z;
@@ -15,15 +13,9 @@ namespace Microsoft.Xna.Framework
 
 		public static Vector3 Zero => new Vector3();
 		public static Vector3 One => new Vector3(1);
-		public static Vector3 UnitX => new Vector3(1, 0, 0);
 		public static Vector3 UnitY => new Vector3(0, 1, 0);
-		public static Vector3 UnitZ => new Vector3(0, 0, 1);
 		public static Vector3 Up => new Vector3(0, 1, 0);
-		public static Vector3 Down => new Vector3(0, -1, 0);
 		public static Vector3 Right => new Vector3(1, 0, 0);
-		public static Vector3 Left => new Vector3(-1, 0, 0);
-		public static Vector3 Forward => new Vector3(0, 0, -1);
-		public static Vector3 Backward => new Vector3(0, 0, 1);
 
 		public float Length() => N.Length();
 		public void Normalize() => this = Normalize(this);
@@ -41,14 +33,11 @@ namespace Microsoft.Xna.Framework
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.X, -a.Y, -a.Z);
-		public static Vector3 operator *(Vector3 a, Vector3 b) => new Vector3(a.X * b.X, a.Y * b.Y, a.Z * b.Z);
 		public static Vector3 operator *(Vector3 a, float s) => new Vector3(a.X * s, a.Y * s, a.Z * s);
-		public static Vector3 operator *(float s, Vector3 a) => a * s;
 		public static Vector3 operator /(Vector3 a, float s) => new Vector3(a.X / s, a.Y / s, a.Z / s);
 		public static bool operator ==(Vector3 a, Vector3 b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object obj) => obj is Vector3 v && this == v;
 		public override int GetHashCode() => N.GetHashCode();
-		public override string ToString() => $"{{X:{X} Y:{Y} Z:{Z}}}";
 	}
 }
