@@ -228,13 +228,14 @@ namespace XNAseries2
         Laser = 0x10000,
         Boost = 0x20000,
         /// <summary>
-        /// Kaiten is what SetAction installs for Rot; PlayerFit is CoreFit. The rest are set by
-        /// ClassMake and read by nothing, each on a bit of its own.
+        /// Kaiten is what SetAction installs for Rot; PlayerFit is CoreFit. CLump, set on every
+        /// core body, is Common: the only handler that turns a body to its rotX/rotY/rotZ. The
+        /// rest are set by ClassMake and read by nothing, each on a bit of its own.
         /// </summary>
         Rot = Kaiten,
         PlayerFit = CoreFit,
+        CLump = Common,
         Run = 0x40000,
-        CLump = 0x80000,
         BoostRot = 0x100000,
         LookAt = 0x200000,
         NeckRot = 0x400000,
