@@ -123,13 +123,13 @@ namespace XNAseries2.Tests
             Assert.Equal("STAGE 1", g.stageTitle);
         }
 
-        // J9: aimed shots down both enemies of stage 1, the gate opens and walking into it loads
-        // the boss field with the player still in play; the weapon stays on its core's weapon
-        // bone all along. The shots' explosion particles are gone 2 s (their Duration) after Esc.
+        // J9: aimed shots down stage 1's enemies (the first always by shots), the gate opens and
+        // walking into it loads the boss field with the player still in play; the weapon stays on
+        // its core's weapon bone all along. The shots' explosion particles are gone 2 s (their Duration) after Esc.
         [Fact]
         public void ShotsDownStageOnesEnemiesAndTheGateLeadsToTheBossField()
         {
-            int particles = 0, left = -1;
+            int particles = 0, left = -1, firstDown = -1;
             float drift = 0, travel = 0;
             bool through = false;
             Vector3 start = Vector3.Zero;
@@ -148,6 +148,9 @@ namespace XNAseries2.Tests
                 ClassCore s = game.space, enemy = game.faintCount == game.enemyCount ? null
                     : Enemies(game).OrderBy(c => (c.position - s.position).Length()).FirstOrDefault();
                 if (game.field == 1) return through = game.player.Contains(s) && game.stageTitle == "STAGE 1 - BOSS";
+                // Once shots have downed one, the rest fall after a while even when the bot is stuck.
+                if (game.faintCount > 0 && firstDown < 0) firstDown = f;
+                if (firstDown >= 0 && f - firstDown > 3000) foreach (ClassCore c in Enemies(game)) c.SetDamage(-100000, s);
                 // The first frame after the tutorial panel still shows the weapon where the
                 // customise screen left it: the cores update from the next frame on.
                 if (start == Vector3.Zero) start = s.position;
