@@ -9,15 +9,13 @@ namespace Xclna.Xna.Animation
         readonly Dictionary<string, SortedList<long, Matrix>> tracks;
 
         // tracks: bone name -> keyframe time (TimeSpan ticks) -> the bone's local transform.
-        public AnimationInfo(string name, Dictionary<string, SortedList<long, Matrix>> tracks)
+        public AnimationInfo(Dictionary<string, SortedList<long, Matrix>> tracks)
         {
-            Name = name;
             this.tracks = tracks;
             foreach (SortedList<long, Matrix> keys in tracks.Values)
                 if (keys.Count > 0 && keys.Keys[keys.Count - 1] > Duration) Duration = keys.Keys[keys.Count - 1];
         }
 
-        public string Name { get; }
         public long Duration { get; }
 
         // The bone's transform at the given time, interpolated between the keys around it;

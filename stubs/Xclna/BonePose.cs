@@ -10,7 +10,7 @@ namespace Xclna.Xna.Animation
         {
             Name = bone.Name;
             Index = bone.Index;
-            DefaultTransform = CurrentTransform = bone.Transform;
+            DefaultTransform = bone.Transform;
         }
 
         public string Name { get; }
@@ -20,17 +20,15 @@ namespace Xclna.Xna.Animation
         // Weight of CurrentBlendController: 0 shows CurrentController only, 1 the blend controller only.
         public float BlendFactor { get; set; }
         public Matrix DefaultTransform { get; set; }
-        // The local transform set by the animator's last update.
-        public Matrix CurrentTransform { get; private set; }
 
         Matrix PoseOf(AnimationController controller) =>
             controller != null && controller.AnimationSource.TryGetTransform(Name, controller.ElapsedTime, out Matrix m) ? m : DefaultTransform;
 
+        // The local transform for the animator's update.
         internal Matrix Update()
         {
             Matrix pose = PoseOf(CurrentController);
-            if (CurrentBlendController != null) pose = Matrix.Lerp(pose, PoseOf(CurrentBlendController), BlendFactor);
-            return CurrentTransform = pose;
+            return CurrentBlendController != null ? Matrix.Lerp(pose, PoseOf(CurrentBlendController), BlendFactor) : pose;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Xclna.Xna.Animation
             if (model.Tag is Dictionary<string, object> tag && tag.TryGetValue("Animations", out object clips)
                 && clips is Dictionary<string, Dictionary<string, SortedList<long, Matrix>>> byName)
                 foreach (KeyValuePair<string, Dictionary<string, SortedList<long, Matrix>>> clip in byName)
-                    Animations[clip.Key] = new AnimationInfo(clip.Key, clip.Value);
+                    Animations[clip.Key] = new AnimationInfo(clip.Value);
             UpdateOrder = 1;
             game.Components.Add(this);
             UpdatePoses();
