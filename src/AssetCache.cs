@@ -74,6 +74,8 @@ namespace XNAseries2
             // them.
             foreach (T asset in Cache.Values) { asset.Dispose(); }
             Cache.Clear();
+            // The content manager drops them too, so the next request loads a fresh instance.
+            game.Content.Unload();
         }
     }
 

@@ -7,7 +7,7 @@ namespace XNAseries2
 {
     /// <summary>
     /// Map-editing screen. g.space is the grid cursor, select indexes g.enemy as the part to place,
-    /// and leftFlag/rightFlag make Left and Right fire once per press.
+    /// and leftFlag/rightFlag/enterFlag make Left, Right and Enter fire once per press.
     /// </summary>
     public class ClassMap
     {
@@ -21,6 +21,7 @@ namespace XNAseries2
         ClassParts selectCore;
         bool leftFlag;
         bool rightFlag;
+        bool enterFlag;
         float mouseX;
         float mouseY;
         float mouseRotX;
@@ -80,7 +81,7 @@ namespace XNAseries2
 
             //半透明テクスチャー描画(通常)
             Game1.device.RenderState.SourceBlend = Blend.SourceAlpha;
-            Game1.device.RenderState.DestinationBlend = Blend.DestinationAlpha;
+            Game1.device.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
             foreach (ClassCore core in g.targetlist)
             {
                 core.Draw(g.projectionMatrix, g.nowPlayer.viewMatrix, DrawType.Alpha);
@@ -167,18 +168,21 @@ namespace XNAseries2
                 case 2:
                     {
                         // Each cell is 0.4 units wide. Columns count down from 24 at the -WIDTH
-                        // edge as X grows. Rows count up from 2 at the -HEIGHT edge as Y grows.
+                        // edge as X grows. Rows count up from 3 (after the title, width and
+                        // height lines) at the -HEIGHT edge as Y grows.
                         // Example: 0.8 past -WIDTH is 2 cells, giving column 22. (int) truncates,
                         // so a quotient just under a whole number lands one cell short.
                         int x = 24 - (int)((g.space.position.X + Game1.WIDTH) / 0.4f);
-                        int y = (int)((g.space.position.Y + Game1.HEIGHT) / 0.4f)+2;
+                        int y = (int)((g.space.position.Y + Game1.HEIGHT) / 0.4f)+3;
                         // mapData must hold row y, and that row must have at least x + 1
                         // characters. Otherwise the lookup or Substring throws.
                         if (y >= 0 && x >= 0)
                         {
                             // A space marks an empty cell, so a clone of the selected part is
-                            // placed there. Any other character counts as occupied, so the part at
-                            // the cursor is removed.
+                            // placed there and the cell takes LoadMap's character for that part
+                            // (g.enemy order: tyuur, neko, minitank, miss, bunbun, houdai, tank, q,
+                            // fuyou). Any other character counts as occupied, so the part at the
+                            // cursor is removed.
                             if (((string)g.mapData[y]).Substring(x, 1) == " ")
                             {
                                 // selectCore stays null until ButtonNext has run with a non-empty
@@ -186,6 +190,7 @@ namespace XNAseries2
                                 ClassParts addParts = selectCore.Clone();
                                 addParts.position = new Vector3(g.space.position.X, g.space.position.Y, 0);
                                 g.objList.AddFirst(addParts);
+                                g.mapData[y] = ((string)g.mapData[y]).Substring(0, x) + "335721860".Substring(select, 1) + ((string)g.mapData[y]).Substring(x + 1);
                             }
                             else
                             {
@@ -295,11 +300,15 @@ namespace XNAseries2
             }
             GamePadState pad = GamePad.GetState(PlayerIndex.One);
             KeyboardState keys = Keyboard.GetState();
-            // There is no held flag here, so ButtonNext(2) runs on every frame that Enter or A
-            // stays down.
-            if ((keys.IsKeyDown(Keys.Enter) || pad.Buttons.A == ButtonState.Pressed))
+            // enterFlag blocks repeats until Enter and A are released.
+            if ((keys.IsKeyDown(Keys.Enter) || pad.Buttons.A == ButtonState.Pressed) == false)
+            {
+                enterFlag = false;
+            }
+            else if (enterFlag == false)
             {
                 ButtonNext(2);
+                enterFlag = true;
             }
 
             // The flag blocks repeats until the input is released. A stick counts past ±0.1.

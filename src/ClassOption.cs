@@ -113,6 +113,8 @@ namespace XNAseries2
                 oldSelect = select;
             }
             //パッド
+            mainasuFlag = false;
+            plusFlag = false;
             Rectangle rect;
             // On the slider, the stick changes mouseSpeed by one on every frame it is held, kept
             // within 0 to 100. There is no latch here, so holding the stick repeats.
@@ -182,8 +184,6 @@ namespace XNAseries2
             }
 
             //マウス
-            mainasuFlag = false;
-            plusFlag = false;
             // Hit boxes are 100x100 squares in the 1024x768 layout, scaled to the window, in the
             // same places Draw puts the icons. The slider arrows repeat on every held frame. The
             // buttons fire only on the first frame of a press, through the shared leftButtonFlag.

@@ -619,7 +619,9 @@ namespace XNAseries2
                                 parts.action += parts.FiledIn;
                                 parts.position = new Vector3(x - WIDTH, y - HEIGHT, j * 1.5f);
                                 parts.g = this;
+                                objList.AddFirst(parts);
                             }
+                            parts = null;
                             break;
 
                         case "B":
@@ -641,7 +643,7 @@ namespace XNAseries2
 
                         case "L":
                             //塀
-                            parts = classMake.partsWall1;
+                            parts = classMake.partsWall1.Clone();
                             parts.actionFlag = Action.None;
                             parts.SetAction();
                             parts.position = new Vector3(x - WIDTH, y - HEIGHT, 4);
@@ -1155,7 +1157,6 @@ namespace XNAseries2
                     if (!leftButtonFlag && windowCount > 50)
                     {
                         this.Sound("chaim");
-                        windowMode = 0;
                         windowFlag = false;
                         keyLockCount = 0;
                         if (webFlag)
@@ -1181,6 +1182,7 @@ namespace XNAseries2
                             }
                             initFlag = true;
                         }
+                        windowMode = 0;
                     }
                 }
                 else
@@ -1888,7 +1890,7 @@ namespace XNAseries2
                             (int)(target.disp.Y * reHeight) - 32,
                             64, 64);
                         spBatch.Draw(lockontexture, r2, r1, Color.White);
-                        this.Font.Draw(this, (int)((float)target.life / (float)(space.option == 2 ? target.maxLife + 200 : target.maxLife) * 100), FontStyle.String,
+                        this.Font.Draw(this, (int)((float)target.life / (float)(target.option == 2 ? target.maxLife + 200 : target.maxLife) * 100), FontStyle.String,
                             (int)(target.disp.X * reWidth),
                             (int)(target.disp.Y * reHeight));
                     }
@@ -2452,7 +2454,7 @@ namespace XNAseries2
 
 
             device.RenderState.SourceBlend = Blend.SourceAlpha;
-            device.RenderState.DestinationBlend = Blend.DestinationAlpha;
+            device.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
 
             foreach (ClassCore t in targetlist)
             {

@@ -56,12 +56,17 @@ namespace XNAseries2
                 fs.Read(buf2, 0, (int)fs.Length);
                 fs.Close();
                 var enc = Encoding.GetEncoding("shift_jis");
-                Byte[] strBuffer = System.Text.Encoding.Default.GetBytes(sb.ToString());
+                Byte[] strBuffer = enc.GetBytes(sb.ToString());
                 var fsOut = new FileStream("send.html", FileMode.Create, FileAccess.Write);
                 fsOut.Write(buf1, 0, buf1.Length);
                 fsOut.Write(strBuffer, 0, strBuffer.Length);
                 fsOut.Write(buf2, 0, buf2.Length);
                 fsOut.Close();
+            }
+            catch (FileNotFoundException e)
+            {
+                Console.WriteLine(e.Message);
+                return;
             }
             catch (ArgumentNullException)
             {

@@ -266,9 +266,8 @@ namespace XNAseries2
                  if ((c.type & Type.Wall) != c.type) continue;
 
                 f = ray.Intersects(c.box);
-                // Compares against the distance to the part's centre, not to the intersection, so
-                // a box whose centre lies past the current nearest hit is ignored.
-                if (f != null && l > ClassTool.PositionLength(c.position - position))
+                // Keeps the nearest intersection along the ray.
+                if (f != null && l > f)
                 {
                     l = (float)f;
                     hit = Vector3.Normalize(taget - position) * (float)f + position;
@@ -606,56 +605,92 @@ namespace XNAseries2
 
         /// <summary>
         /// Completion callback of the storage selector; it may run off the game thread, so
-        /// stotageFlag stays true until the read or the defaults are finished. A missing or
-        /// disconnected device leaves every field unchanged.
+        /// stotageFlag stays true until the read or the defaults are finished, or the read has
+        /// failed. A missing or disconnected device leaves every field unchanged.
         /// </summary>
         public void GetStorageDeviceRead(IAsyncResult result)
         {
-            storageDevice = Guide.EndShowStorageDeviceSelector(result);
-
-            if ((storageDevice != null) && storageDevice.IsConnected)
+            try
             {
-                using (StorageContainer container = storageDevice.OpenContainer("ShiningBlood"))
+                storageDevice = Guide.EndShowStorageDeviceSelector(result);
+
+                if ((storageDevice != null) && storageDevice.IsConnected)
                 {
-                    filePath = System.IO.Path.Combine(container.Path, "user.xml");
-
-                    if (System.IO.File.Exists(filePath))
+                    using (StorageContainer container = storageDevice.OpenContainer("ShiningBlood"))
                     {
-                        System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(InitialData));
-                        // The reader is closed only on the success path below; an exception in
-                        // Deserialize leaves it open and skips the reset of stotageFlag.
-                        System.IO.TextReader textReader = new System.IO.StreamReader(filePath);
-                        InitialData readData = (InitialData)serializer.Deserialize(textReader);
-                           
-                        this.automaticCompensation = readData.automaticCompensation;
-                        this.netName = readData.netName;
-                        this.userId = readData.userId;
-                        this.screenMode = readData.screenMode;
-                        this.sound = readData.sound;
-                        this.mouseSpeed = readData.mouseSpeed;
-                        this.ore = readData.ore;
-                        this.winLost = readData.winLost;
-                        this.helpNet = readData.helpNet;
-                        this.senddata = readData.senddata;
-                        // CopyTo keeps this instance's own arrays and throws if the stored array
-                        // is longer than nine entries; setlist and useFrame below instead take the
-                        // deserialized arrays by reference.
-                        readData.secondary.CopyTo(this.secondary, 0);
-                        readData.option.CopyTo(this.option, 0);
+                        filePath = System.IO.Path.Combine(container.Path, "user.xml");
 
-                        this.setlist = readData.setlist;
-                        this.vs = readData.vs;
-                        this.stage = readData.stage;
-                        this.automaticShield = readData.automaticShield;
-
-                        this.reverse = readData.reverse;
-
-                        this.useFrame = readData.useFrame;
-
-                        this.version = readData.version;
-
-                        if (this.version == 0)
+                        if (System.IO.File.Exists(filePath))
                         {
+                            System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(InitialData));
+                            // The reader is closed even when Deserialize throws; stotageFlag is then
+                            // cleared by the finally below.
+                            InitialData readData;
+                            using (System.IO.TextReader textReader = new System.IO.StreamReader(filePath))
+                                readData = (InitialData)serializer.Deserialize(textReader);
+                           
+                            this.automaticCompensation = readData.automaticCompensation;
+                            this.rightFile = readData.rightFile;
+                            this.netName = readData.netName;
+                            this.userId = readData.userId;
+                            this.screenMode = readData.screenMode;
+                            this.sound = readData.sound;
+                            this.mouseSpeed = readData.mouseSpeed;
+                            this.ore = readData.ore;
+                            this.winLost = readData.winLost;
+                            this.helpNet = readData.helpNet;
+                            this.senddata = readData.senddata;
+                            // CopyTo keeps this instance's own arrays and throws if the stored array
+                            // is longer than nine entries; setlist and useFrame below instead take the
+                            // deserialized arrays by reference.
+                            readData.secondary.CopyTo(this.secondary, 0);
+                            readData.option.CopyTo(this.option, 0);
+
+                            this.setlist = readData.setlist;
+                            this.vs = readData.vs;
+                            this.stage = readData.stage;
+                            this.automaticShield = readData.automaticShield;
+
+                            this.reverse = readData.reverse;
+
+                            this.useFrame = readData.useFrame;
+
+                            this.version = readData.version;
+
+                            if (this.version == 0)
+                            {
+                                if (Game1.culture == 0)
+                                {
+                                    this.voiceOff = false;
+                                }
+                                else
+                                {
+                                    this.voiceOff = true;
+                                }
+                            }
+                            else
+                            {
+                                this.voiceOff = readData.voiceOff;
+                            }
+
+                            // A file from version 0 takes the culture-based default once; it is
+                            // saved as version 1 from then on.
+                            this.version = 1;
+                        }
+                        else
+                        {
+                            // No saved file yet: fill defaults, with voice on only when Game1.culture
+                            // is 0.
+                            this.automaticCompensation = true;
+                            this.netName = "";
+                            this.userId = "";
+                            this.screenMode = true;
+                            this.sound = true;
+                            this.mouseSpeed = 50;
+                            this.stage = 0;
+                            this.ore = 0;
+                            this.version = 0;
+
                             if (Game1.culture == 0)
                             {
                                 this.voiceOff = false;
@@ -664,64 +699,31 @@ namespace XNAseries2
                             {
                                 this.voiceOff = true;
                             }
-                        }
-                        else
-                        {
-                            this.voiceOff = readData.voiceOff;
-                        }
+                            this.winLost = 0;
+                            this.secondary = new int[9];
+                            this.option = new int[9];
+                            this.setlist = new bool[20];
+                            this.useFrame = new bool[9];
 
-                        // Whatever the branch above chose, voiceOff is always forced to false and
-                        // version to 1 before returning, so the culture-based default only
-                        // survives for a freshly created file.
-                        this.voiceOff = false;
-                        this.version = 1;
-
-                       
-                        textReader.Close();
+                            this.senddata = false;
+                            this.vs = false;
+                            this.automaticShield = true;
+                            this.reverse = false;
+                        }
                     }
-                    else
-                    {
-                        // No saved file yet: fill defaults, with voice on only when Game1.culture
-                        // is 0.
-                        this.automaticCompensation = true;
-                        this.netName = "";
-                        this.userId = "";
-                        this.screenMode = true;
-                        this.sound = true;
-                        this.mouseSpeed = 50;
-                        this.stage = 0;
-                        this.ore = 0;
-                        this.version = 0;
 
-                        if (Game1.culture == 0)
-                        {
-                            this.voiceOff = false;
-                        }
-                        else
-                        {
-                            this.voiceOff = true;
-                        }
-                        this.winLost = 0;
-                        this.secondary = new int[9];
-                        this.option = new int[9];
-                        this.setlist = new bool[20];
-                        this.useFrame = new bool[9];
-
-                        this.senddata = false;
-                        this.vs = false;
-                        this.automaticShield = true;
-                        this.reverse = false;
-                    }
                 }
-
             }
-            stotageFlag = false;
+            finally
+            {
+                stotageFlag = false;
+            }
         }
 
         /// <summary>
         /// Writes this instance, not the argument, to user.xml. Without a connected device it opens
         /// the selector and GetStorageDevice saves later; stotageFlag then stays true until that
-        /// callback runs.
+        /// callback runs, or is cleared here if the selector could not be shown.
         /// </summary>
         public void SaveInitialData(InitialData initialdata)
         {
@@ -745,7 +747,14 @@ namespace XNAseries2
             }
             else
             {
-                Guide.BeginShowStorageDeviceSelector(GetStorageDevice, null);
+                try
+                {
+                    Guide.BeginShowStorageDeviceSelector(GetStorageDevice, null);
+                }
+                catch (System.Exception)
+                {
+                    stotageFlag = false;
+                }
             }
         }
 

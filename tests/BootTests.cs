@@ -20,5 +20,22 @@ namespace XNAseries2.Tests
             Assert.True(g.id.screenMode);
             Assert.Equal(50, g.id.mouseSpeed);
         }
+
+        // The font's texture cache: after Clear a name loads afresh, not the disposed texture.
+        [Fact]
+        public void TextureCacheLoadsAfreshAfterClear()
+        {
+            bool before = false, after = true;
+            GameRun.Run((g, frame) =>
+            {
+                Microsoft.Xna.Framework.Graphics.Texture2D font = g.TextureCache["image/font"];
+                g.TextureCache.Clear();
+                before = font.IsDisposed;
+                after = g.TextureCache["image/font"].IsDisposed;
+                return false;
+            });
+            Assert.True(before);
+            Assert.False(after);
+        }
     }
 }

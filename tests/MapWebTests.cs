@@ -37,8 +37,8 @@ namespace XNAseries2.Tests
 
         // J13 and the my.dat round trip: Enter on a filled cell of my.dat removes it (" "); Esc and
         // the title's save-and-exit reach UnloadContent, which writes my.dat with all its lines; the
-        // next MAP run reads the blank cell back, and the toggle button places a part there but no
-        // letter.
+        // next MAP run reads the blank cell back; the toggle button places a part there and writes
+        // its letter, and Enter held for four frames removes it once.
         [Fact]
         public void MapEditorRemovesACellThatMyDatReadsBack()
         {
@@ -61,16 +61,21 @@ namespace XNAseries2.Tests
 
                 GameRun.NewProcess();
                 seen = Menu.Start;
-                int parts = 0;
+                int parts = 0, placed = 0;
+                string[] afterPlace = null;
                 Game1 game = Run((g, f) =>
                 {
                     int t = In(Menu.Map);
                     if (t == 5) parts = g.objList.Count;
-                    GameRun.Mouse(700, 490, t == 5);
-                    return t < 8;
+                    if (t == 7) { placed = g.objList.Count; afterPlace = g.mapData.Cast<string>().ToArray(); }
+                    GameRun.Mouse(700, 490, t == 5 || t == 6);
+                    if (t >= 8 && t < 12) GameRun.Keys(Keys.Enter);
+                    return t < 14;
                 }, "MAP");
+                Assert.Equal(parts + 1, placed);
+                Assert.Equal(lines.Take(3).Concat(lines.Skip(3).Select(l => l.Replace(' ', '3'))), afterPlace);
                 Assert.Equal(lines, game.mapData.Cast<string>());
-                Assert.Equal(parts + 1, game.objList.Count);
+                Assert.Equal(parts, game.objList.Count);
             }
             finally { File.WriteAllText("my.dat", orig); }
         }
@@ -110,6 +115,31 @@ namespace XNAseries2.Tests
             Assert.Equal(0, players);
             Assert.Equal(2, round);
             Assert.Equal(Menu.Menu, Game1.menu);
+        }
+
+        // A field file's block cells each stack their cubes from the ground up, and each wall
+        // cell gets a wall of its own.
+        [Fact]
+        public void FieldFileStacksEveryCubeAndPlacesEveryWall()
+        {
+            string map = Path.GetTempFileName();
+            File.WriteAllLines(map, new[] { "BLOCKS", "2", "2", "*C*C*C*C*C*C", "*L****L*" });
+            ClassParts[] cubes = null, walls = null;
+            Run((g, f) =>
+            {
+                if (In(Menu.Menu) != 0) return true;
+                g.LoadMap(map);
+                cubes = g.objList.Where(p => p.model == g.classMake.partsCube.model).ToArray();
+                walls = g.objList.Where(p => p.model == g.classMake.partsWall1.model).ToArray();
+                return false;
+            });
+            File.Delete(map);
+            var stacks = cubes.GroupBy(c => c.position.X).ToList();
+            Assert.Equal(6, stacks.Count);
+            foreach (var stack in stacks)
+                Assert.Equal(Enumerable.Range(0, stack.Count()).Select(j => j * 1.5f), stack.Select(c => c.position.Z).OrderBy(z => z));
+            Assert.Equal(2, walls.Distinct().Count());
+            Assert.NotEqual(walls[0].position, walls[1].position);
         }
 
         // A gate opened by downing every enemy leads to field 1 (the script sets the core on the

@@ -97,6 +97,7 @@ namespace XNAseries2.Tests
                     id.ore = 120; id.stage = 4; id.vs = id.senddata = id.reverse = true;
                     id.setlist[19] = id.useFrame[8] = true;
                     id.secondary[8] = 3; id.option[8] = 6; id.mouseSpeed = 33;
+                    id.version = 1; id.voiceOff = true;
                     id.automaticCompensation = id.automaticShield = id.sound = id.screenMode = false;
                     GameRun.Mouse(800, 650, true);
                 }
@@ -110,7 +111,7 @@ namespace XNAseries2.Tests
             File.WriteAllText(GameRun.SavedFile("user.xml"), xml);
             InitialData r = GameRun.Run((g, f) => Game1.menu != Menu.Menu).id;
             Assert.Equal((120, 4, 33f, 3, 6), (r.ore, r.stage, r.mouseSpeed, r.secondary[8], r.option[8]));
-            Assert.True(r.vs && r.senddata && r.reverse && r.setlist[19] && r.useFrame[8]);
+            Assert.True(r.vs && r.senddata && r.reverse && r.setlist[19] && r.useFrame[8] && r.voiceOff);
             Assert.False(r.automaticCompensation || r.automaticShield || r.sound || r.screenMode);
         }
 
