@@ -303,15 +303,15 @@ namespace XNAseries2
                 case Attack.Trun:
                     nextControllerL = trunAnime;
                     break;
-                // Wait turns looping off but keeps its elapsed time. Attacks not listed in this
-                // switch keep the current clip.
+                // Wait loops and keeps its elapsed time. Attacks not listed in this switch keep
+                // the current clip.
                 case Attack.Wait:
                     nextControllerL = waitAnime;
 
                     //ループ制御
                     if (nextControllerL != null)
                     {
-                        nextControllerL.IsLooping = false;
+                        nextControllerL.IsLooping = true;
                     }
                     break;
             }

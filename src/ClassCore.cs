@@ -1958,16 +1958,15 @@ namespace XNAseries2
 					Vector3 _position = this.position + (_core.position - this.position) * (this.g.CommonCount % 20) / 20.0f;
 					this.g.guruParticles.AddParticle(_position, Vector3.Zero);
 					// Each frame, nearby allies gain 5 stamina and gain 1 life every 30 frames.
-					// Both are capped at their maximum, with 200 extra life under option 2.
+					// Both are capped at their maximum, with 200 extra life under the ally's option 2.
 					_core.stamina = _core.stamina + 5;
 					if ((this.g.CommonCount % 30) == 0)
 					{
 						_core.life++;
 					}
-					// The life cap follows this unit's option, not the ally's.
-					if (_core.life > (this.option == 2 ? _core.maxLife + 200 : _core.maxLife))
+					if (_core.life > (_core.option == 2 ? _core.maxLife + 200 : _core.maxLife))
 					{
-						_core.life = this.option == 2 ? _core.maxLife + 200 : _core.maxLife;
+						_core.life = _core.option == 2 ? _core.maxLife + 200 : _core.maxLife;
 					}
 					if (this.g.space == _core)
 					{
@@ -4729,11 +4728,11 @@ namespace XNAseries2
 				case Attack.FlyLoop:
 					break;
 				case Attack.FrontLeave:
-					this.lockCount = 30;
 					// The exit heading is reversed from the wall. Advance turns toward it at 1/10
-					// of the gap per frame.
+					// of the gap per frame. Fall starts before the lock is set.
 					this.ArrowRotZ = this.spaceRotZ + (Single)Math.PI;
 					this.AttackAction(Attack.Fall);
+					this.lockCount = 30;
 					break;
 				case Attack.Shock:
 					// The stun length grows with impact speed. Example: a shock of -0.02 locks for

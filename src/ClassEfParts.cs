@@ -107,7 +107,7 @@ namespace XNAseries2
                 {
                     // Every effect must expose World, View and Projection. A missing name yields a
                     // null parameter, and SetValue then throws.
-                    effect.Parameters["World"].SetValue(world);
+                    effect.Parameters["World"].SetValue(transforms[mesh.ParentBone.Index] * world);
                     effect.Parameters["View"].SetValue(viewMatrix);
                     effect.Parameters["Projection"].SetValue(projectionMatrix);
                 }

@@ -94,6 +94,7 @@ namespace XNAseries2
             {
                 bonePose.CurrentController = waitAnime;
             }
+            nextControllerL = nextControllerU = waitAnime;
 
             Matrix world = Matrix.CreateTranslation(new Vector3(-1000,10000,1000));
             animator.World=world;
@@ -160,8 +161,7 @@ namespace XNAseries2
         }
 
         /// <summary>
-        /// Needs an earlier SetAnm with Kure, Wait or Run. Before that the controllers are null and
-        /// this throws.
+        /// Needs CreateAnm first; before that the controllers are null and this throws.
         /// </summary>
         public override void SetSpeed(float speed)
         {

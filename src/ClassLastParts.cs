@@ -69,7 +69,7 @@ namespace XNAseries2
         public override void DrawShadow(Matrix projectionMatrix, Matrix viewMatrix)
         {
             //影モデルがないか影描きフラグが立ってないないなら終わり
-            if (!shadowFlag || !visible || model == null) return;
+            if (!shadowFlag || !visible || model == null || animator == null) return;
             // Without g, range keeps whatever value it last had.
             if (g != null) range = ClassTool.PositionLength(position - g.space.position);
             // No shadow is drawn beyond a range of 4 from the camera.
@@ -212,6 +212,7 @@ namespace XNAseries2
                 // Every bone starts on wait, so a pose exists before the first SetAnm.
                 bonePose.CurrentController = waitAnime;
             }
+            nextControllerL = waitAnime;
 
             //表示しない位置に設定
             Matrix lastTransform = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
@@ -296,8 +297,7 @@ namespace XNAseries2
         //アニメーションの速さを調整するメソッド
         public override void SetSpeed(float speed)
         {
-            // This needs a prior SetAnm, since nextControllerL is null until then. The factor
-            // stays on that controller after later switches.
+            // The factor stays on the current controller after later switches.
             nextControllerL.SpeedFactor = speed;
         }
 

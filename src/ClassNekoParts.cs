@@ -131,6 +131,7 @@ namespace XNAseries2
             {
                 pose.CurrentController = waitAnime;
             }
+            nextControllerL = waitAnime;
             Matrix w = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
             animator.World = w;
         }

@@ -75,6 +75,7 @@ namespace XNAseries2
             {
                 pose.CurrentController = runAnime;
             }
+            nextControllerL = runAnime;
             // The animator starts at a fixed world position far from the origin until its World
             // matrix is set again.
             Matrix m = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
@@ -89,8 +90,7 @@ namespace XNAseries2
             if (this.attack != attack)
             {
                 // On a change of attack, the controller that was playing becomes the blend source
-                // and blendFactor restarts at 1, so UpdateAnm fades from it. On the first change
-                // nextControllerL can still be null, leaving nothing to fade from.
+                // and blendFactor restarts at 1, so UpdateAnm fades from it.
                 blendControllerL = nextControllerL;
                 blendFactor = 1;
             }

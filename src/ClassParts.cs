@@ -584,7 +584,7 @@ namespace XNAseries2 {
 					obj=g.classMake.partsRay.Clone();
 					obj.position=position;
 					g.UpdatePosition(ref obj.position, rotation, ClassTool.Rnd(20.0f));
-					obj.position=position+ClassTool.VectorPlus(0.01f, 0.01f, 0.01f);
+					obj.position+=ClassTool.VectorPlus(0.01f, 0.01f, 0.01f);
 					obj.hitFlag=false;
 					obj.rotation=rotation;
 					obj.SetAction();
@@ -1342,6 +1342,7 @@ namespace XNAseries2 {
 					obj.action=new delegateAction(obj.BossExpl);
 					g.objList.AddLast(obj);
 					obj=g.classMake.partsWind.Clone();
+					obj.position=position;
 					obj.size=0.3f;
 
 					obj.hitFlag=false;
@@ -2015,7 +2016,7 @@ namespace XNAseries2 {
 			// Respawns on a ring of 0.5 round the player, where alpha reaches 0.
 			if(range>0.51f) {
 				float rot=ClassTool.Rnd(2.0f*pi);
-				position=g.space.position+new Vector3((float)System.Math.Cos(rot)*0.5f, -(float)System.Math.Sin(rot)*0.5f, ClassTool.Rnd(0.2f)-0.1f+g.space.position.Z);
+				position=g.space.position+new Vector3((float)System.Math.Cos(rot)*0.5f, -(float)System.Math.Sin(rot)*0.5f, ClassTool.Rnd(0.2f)-0.1f);
 			}
 			alpha=1.0f-range*2.0f;
 			// Streak length is 200 times the player's motion minus 0.08, so it vanishes below
@@ -2652,7 +2653,8 @@ namespace XNAseries2 {
 				}
 				sizeZ+=0.01f;
 				if(sizeZ>=1.0f) {
-					if(sizeZ==1.0f) {
+					// The first frame past 1; later frames start from 1.1.
+					if(sizeZ<1.1f) {
 						g.Sound("v_gate");
 					}
 					if(!g.tec2 && g.newFlag) {

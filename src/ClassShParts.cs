@@ -173,7 +173,7 @@ Matrix projectionMatrix, Matrix viewMatrix)
             /* set the relevant effect parameters */
             ef.Parameters["WorldViewProjection"].SetValue(transforms[mesh.ParentBone.Index]
                 * world * viewMatrix * projectionMatrix);
-            ef.Parameters["World"].SetValue(transforms[mesh.ParentBone.Index]);
+            ef.Parameters["World"].SetValue(transforms[mesh.ParentBone.Index] * world);
             ef.Parameters["eyePosition"].SetValue(g.space.position);
             ef.Parameters["lightPosition"].SetValue(lightPosition);
             ef.Parameters["ambientColor"].SetValue(ambientColor);
