@@ -8,7 +8,7 @@ namespace XNAseries2.Tests
     {
         public BootTests() => GameRun.NewProcess();
 
-        // J1: the start screen loads the settings, the audio, every model and the seven team cores,
+        // The start screen loads the settings, the audio, every model and the seven team cores,
         // then opens the title menu.
         [Fact]
         public void BootReachesTheTitleWithTheTeamBuilt()

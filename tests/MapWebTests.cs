@@ -35,7 +35,7 @@ namespace XNAseries2.Tests
             GameRun.Mouse(10, 10, (g.windowFlag || g.tecInfo > 0) && ++shown % 40 == 0);
         }
 
-        // J13 and the my.dat round trip: Enter on a filled cell of my.dat removes it (" "); Esc and
+        // The my.dat round trip: Enter on a filled cell of my.dat removes it (" "); Esc and
         // the title's save-and-exit reach UnloadContent, which writes my.dat with all its lines; the
         // next MAP run reads the blank cell back; the toggle button places a part there and writes
         // its letter, and Enter held for four frames removes it once.
@@ -80,7 +80,7 @@ namespace XNAseries2.Tests
             finally { File.WriteAllText("my.dat", orig); }
         }
 
-        // J12: WEB on the command line loads as a plain start does, then opens the customise screen
+        // WEB on the command line loads as a plain start does, then opens the customise screen
         // in one-player web mode on ene.dat; one confirm starts a round against a red CPU frame.
         [Fact]
         public void WebCommandLineReachesARoundAgainstTheCpu()
@@ -94,7 +94,7 @@ namespace XNAseries2.Tests
             Assert.Equal(new[] { game.pd[0].core, game.enetarget }, game.player.Cast<ClassCore>());
         }
 
-        // J4: title entry 2; once the player's core has been down over 200 frames the CPU gets the
+        // Title entry 2; once the player's core has been down over 200 frames the CPU gets the
         // win, ene.dat reloads and the WINS window opens; closing it opens the next round's
         // customise screen, and Esc leaves for the title.
         [Fact]

@@ -49,7 +49,7 @@ namespace XNAseries2.Tests
         static int Live(ParticleSystem p) =>
             (int)typeof(ParticleSystem).GetField("count", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
 
-        // J2: Enter opens the info window; a click once it has settled starts stage 1 on the
+        // Enter opens the info window; a click once it has settled starts stage 1 on the
         // customise screen, with map1_0 loaded.
         [Fact]
         public void NewGameShowsTheInfoWindowThenOpensStageOnesCustomiseScreen()
@@ -69,7 +69,7 @@ namespace XNAseries2.Tests
             Assert.Equal(2, g.enemyCount);
         }
 
-        // J7: A/D and the mouse buttons step through the frames; on the weapon page a locked
+        // A/D and the mouse buttons step through the frames; on the weapon page a locked
         // weapon is refused with 49 red ore and unlocked with 50; confirm places the frame.
         [Fact]
         public void CustomiseScreenStepsFramesAndUnlocksAWeaponForFiftyRedOre()
@@ -108,7 +108,7 @@ namespace XNAseries2.Tests
             Assert.Equal(g.startPositon[0], g.team[0].position);
         }
 
-        // J8: after the confirm the intro fades in with bloom off, then play starts with bloom on.
+        // After the confirm the intro fades in with bloom off, then play starts with bloom on.
         [Fact]
         public void StageIntroFadesInThenPlayStartsWithBloom()
         {
@@ -123,7 +123,7 @@ namespace XNAseries2.Tests
             Assert.Equal("STAGE 1", g.stageTitle);
         }
 
-        // J9: aimed shots down stage 1's enemies (the first always by shots), the gate opens and
+        // Aimed shots down stage 1's enemies (the first always by shots), the gate opens and
         // walking into it loads the boss field with the player still in play; the weapon stays on
         // its core's weapon bone all along. The shots' explosion particles are gone 2 s (their Duration) after Esc.
         [Fact]
@@ -167,7 +167,7 @@ namespace XNAseries2.Tests
             Assert.Equal(0, left);
         }
 
-        // J9: with every player core down for 200 frames the game-over window shows and the stage
+        // With every player core down for 200 frames the game-over window shows and the stage
         // is played again from its customise screen.
         [Fact]
         public void GameOverWhenEveryPlayerCoreIsDown()
@@ -184,7 +184,7 @@ namespace XNAseries2.Tests
             Assert.Equal(1, g.stage);
         }
 
-        // J11: F1 debug, F2 steps the bloom presets round, F7 takes the red cores off, F3 loads the
+        // F1 debug, F2 steps the bloom presets round, F7 takes the red cores off, F3 loads the
         // next field, F4 held skips to the next stage.
         [Fact]
         public void DebugKeysCycleBloomRemoveEnemiesAndSkipFieldsAndStages()

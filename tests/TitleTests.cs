@@ -27,7 +27,7 @@ namespace XNAseries2.Tests
             return id;
         }
 
-        // J3: Continue (Space, or a click on its box) resumes at the saved stage, floored at stage 1,
+        // Continue (Space, or a click on its box) resumes at the saved stage, floored at stage 1,
         // and the customise screen gives the frames the saved weapons and options.
         [Theory]
         [InlineData(3, 3, false)]
@@ -50,7 +50,7 @@ namespace XNAseries2.Tests
             Assert.Equal(2, g.team[4].option);
         }
 
-        // J5: the option screen's mouse boxes: speed held down and up stops at 100 and 0, each toggle
+        // The option screen's mouse boxes: speed held down and up stops at 100 and 0, each toggle
         // flips, back returns to the title; nothing is written until save and exit.
         [Fact]
         public void OptionBoxesChangeTheSettingsInMemoryAndBackReturnsToTheTitle()
@@ -83,7 +83,7 @@ namespace XNAseries2.Tests
             Assert.False(File.Exists(GameRun.SavedFile("user.xml")));
         }
 
-        // J6, J15, J1: save and exit writes every setting to user.xml and ends the run by itself;
+        // Save and exit writes every setting to user.xml and ends the run by itself;
         // the next start reads them all back.
         [Fact]
         public void SaveAndExitWritesUserXmlThatTheNextStartReadsBack()
@@ -115,7 +115,7 @@ namespace XNAseries2.Tests
             Assert.False(r.automaticCompensation || r.automaticShield || r.sound || r.screenMode);
         }
 
-        // J10: Esc from the customise screen (after Continue, or in web mode) or the option screen goes
+        // Esc from the customise screen (after Continue, or in web mode) or the option screen goes
         // back to the title; outside web mode id.stage takes the stage; senddata is set only once.
         [Theory]
         [InlineData(900, 350, Menu.Make, 0, false, 1, true)]
@@ -136,7 +136,7 @@ namespace XNAseries2.Tests
             Assert.True(g.id.senddata);
         }
 
-        // J14 and the command line: Program.Main echoes each argument and, after the window closes,
+        // The command line: Program.Main echoes each argument and, after the window closes,
         // writes send.html (html1.txt, the adapter's description and shader profiles, html2.txt).
         [Fact]
         public void MainEchoesItsArgumentsAndWritesSendHtmlAfterTheWindowCloses()
