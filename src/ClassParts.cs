@@ -76,49 +76,49 @@ namespace XNAseries2 {
 		/// If the core carries no such template, nothing fires.
 		/// </summary>
 		public void Fire(Vector3 t, Quaternion r, Bullet bullettype, ClassCore lockon) {
-			float speed2;
-			ClassParts obj4;
+			float turnLimit;
+			ClassParts muzzleEffect;
 			int l, m, n;
 			foreach(ClassParts obj in core.list) {
 				if(obj.type == Type.Bullet && obj.bullet == bullettype) {
-					ClassParts obj3=obj.Clone();
-					obj3.actionFlag=Action.Shot;
-					obj3.addPosition=t-position;
-					obj3.addPosition.Normalize();
+					ClassParts shot=obj.Clone();
+					shot.actionFlag=Action.Shot;
+					shot.addPosition=t-position;
+					shot.addPosition.Normalize();
 					// Shots start at 0.06 toward t; this vector is also the knockback direction on
 					// hits.
-					obj3.addPosition*=0.06f;
-					obj3.hitFlag=true;
+					shot.addPosition*=0.06f;
+					shot.hitFlag=true;
 					// lockonCore keeps the caller's target even in the cases below that clear the
 					// local lockon. Clearing the local only switches aiming from FCS to a straight
 					// LookAt.
-					obj3.lockonCore=lockon;
-					obj3.rotationPower.X=ClassTool.Rnd(1.0f)-0.5f;
-					obj3.rotationPower.Y=ClassTool.Rnd(1.0f)-0.5f;
-					obj3.rotationPower.Z=ClassTool.Rnd(1.0f)-0.5f;
-					obj3.speed=0.02f;
-					obj3.visible=true;
-					obj3.core=core;
-					obj3.oneHitFlag=false;
-					obj3.oneHit=false;
-					obj3.joint=ClassTool.LookAt(position, t);
-					obj3.position=position;
-					obj3.oldPosition=position;
+					shot.lockonCore=lockon;
+					shot.rotationPower.X=ClassTool.Rnd(1.0f)-0.5f;
+					shot.rotationPower.Y=ClassTool.Rnd(1.0f)-0.5f;
+					shot.rotationPower.Z=ClassTool.Rnd(1.0f)-0.5f;
+					shot.speed=0.02f;
+					shot.visible=true;
+					shot.core=core;
+					shot.oneHitFlag=false;
+					shot.oneHit=false;
+					shot.joint=ClassTool.LookAt(position, t);
+					shot.position=position;
+					shot.oldPosition=position;
 					// Default life is 300 frames.
-					obj3.lostCount=300;
+					shot.lostCount=300;
 					// Default FCS turn limit is 22.5° in radians, about 0.393; Beem sets its own.
-					speed2=22.5f/180.0f*pi;
+					turnLimit=22.5f/180.0f*pi;
 					switch(bullettype) {
 						case Bullet.Shield:
-							obj3.speed=0.0f;
+							shot.speed=0.0f;
 							// Shield size comes from the body: radius 0.05 gives size 0.101 and
 							// hit radius about 0.121. Reflection uses the same formula to place
 							// its effect.
-							obj3.bs.Radius=core.body.bs.Radius*4.0f/2.0f+0.001f;
-							obj3.size=obj3.bs.Radius;
-							obj3.bs.Radius=obj3.size*1.2f;
-							obj3.Sound("Beep003@16St");
-							obj3.joint=Vector3.Zero;
+							shot.bs.Radius=core.body.bs.Radius*4.0f/2.0f+0.001f;
+							shot.size=shot.bs.Radius;
+							shot.bs.Radius=shot.size*1.2f;
+							shot.Sound("Beep003@16St");
+							shot.joint=Vector3.Zero;
 							lockon=null;
 							t=position;
 							break;
@@ -126,63 +126,63 @@ namespace XNAseries2 {
 							lockon=null;
 							t=position;
 							g.UpdatePosition(ref t, core.body.rotation, 5.6f);
-							obj3.speed=0.6f;
-							obj3.Sound("tm2_slash003");
-							obj3.lostCount=20;
-							obj3.rotZ=core.body.rotZ-pi;
-							obj3.rotX=0.0f;
-							obj3.rotY=0.0f;
-							obj3.oneHit=true;
+							shot.speed=0.6f;
+							shot.Sound("tm2_slash003");
+							shot.lostCount=20;
+							shot.rotZ=core.body.rotZ-pi;
+							shot.rotX=0.0f;
+							shot.rotY=0.0f;
+							shot.oneHit=true;
 							break;
 						case Bullet.Balkan:
-							obj4=core.g.classMake.partsCros.Clone();
-							obj4.position=position;
-							obj4.hitFlag=false;
-							obj4.size=0.02f;
-							obj4.SetAction();
-							obj4.joint=obj3.joint;
-							obj4.bone=this;
-							obj4.rotation=r;
-							obj4.g=g;
-							g.objList.AddLast(obj4);
-							obj3.speed=30.1f;
-							obj3.Sound("poire");
+							muzzleEffect=core.g.classMake.partsCros.Clone();
+							muzzleEffect.position=position;
+							muzzleEffect.hitFlag=false;
+							muzzleEffect.size=0.02f;
+							muzzleEffect.SetAction();
+							muzzleEffect.joint=shot.joint;
+							muzzleEffect.bone=this;
+							muzzleEffect.rotation=r;
+							muzzleEffect.g=g;
+							g.objList.AddLast(muzzleEffect);
+							shot.speed=30.1f;
+							shot.Sound("poire");
 							break;
 						case Bullet.Needle:
-							obj4=core.g.classMake.partsCros.Clone();
-							obj4.position=position;
-							obj4.hitFlag=false;
-							obj4.size=0.02f;
-							obj4.SetAction();
-							obj4.joint=obj3.joint;
-							obj4.bone=this;
-							obj4.rotation=r;
-							obj4.rotation=core.body.rotation;
-							core.list.AddLast(obj4);
-							obj3.lostCount=50;
-							obj3.speed=0.1f+ClassTool.Rnd(0.05f);
+							muzzleEffect=core.g.classMake.partsCros.Clone();
+							muzzleEffect.position=position;
+							muzzleEffect.hitFlag=false;
+							muzzleEffect.size=0.02f;
+							muzzleEffect.SetAction();
+							muzzleEffect.joint=shot.joint;
+							muzzleEffect.bone=this;
+							muzzleEffect.rotation=r;
+							muzzleEffect.rotation=core.body.rotation;
+							core.list.AddLast(muzzleEffect);
+							shot.lostCount=50;
+							shot.speed=0.1f+ClassTool.Rnd(0.05f);
 							// White-side shots are slower.
-							if(core.amy==Amy.White) obj3.speed-=0.04f;
-							obj3.Sound("poire");
-							g.UpdatePosition(ref obj3.position, r, ClassTool.Rnd(0.02f));
+							if(core.amy==Amy.White) shot.speed-=0.04f;
+							shot.Sound("poire");
+							g.UpdatePosition(ref shot.position, r, ClassTool.Rnd(0.02f));
 							break;
 						case Bullet.Spread:
-							obj4=core.g.classMake.partsCros.Clone();
-							obj4.position=position;
-							obj4.hitFlag=false;
-							obj4.size=0.02f;
-							obj4.SetAction();
-							obj4.joint=obj3.joint;
-							obj4.bone=this;
-							obj4.rotation=r;
-							obj4.rotation=core.body.rotation;
-							core.list.AddLast(obj4);
+							muzzleEffect=core.g.classMake.partsCros.Clone();
+							muzzleEffect.position=position;
+							muzzleEffect.hitFlag=false;
+							muzzleEffect.size=0.02f;
+							muzzleEffect.SetAction();
+							muzzleEffect.joint=shot.joint;
+							muzzleEffect.bone=this;
+							muzzleEffect.rotation=r;
+							muzzleEffect.rotation=core.body.rotation;
+							core.list.AddLast(muzzleEffect);
 							lockon=null;
-							obj3.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateFromAxisAngle(new Vector3(0.0f, 1.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(1.0f, 0.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(0.0f, 0.0f, 1.0f), ClassTool.Rnd(pi)));
-							obj3.size=0.012f;
-							obj3.lostCount=40;
-							obj3.speed=0.02f+ClassTool.Rnd(0.09f);
-							obj3.Sound("poire");
+							shot.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateFromAxisAngle(new Vector3(0.0f, 1.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(1.0f, 0.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(0.0f, 0.0f, 1.0f), ClassTool.Rnd(pi)));
+							shot.size=0.012f;
+							shot.lostCount=40;
+							shot.speed=0.02f+ClassTool.Rnd(0.09f);
+							shot.Sound("poire");
 							t=position;
 							g.UpdatePosition(ref t, r, 5.6f);
 							// Jitter of ±0.4 on each axis around a point 5.6 ahead makes the
@@ -190,221 +190,221 @@ namespace XNAseries2 {
 							t+=new Vector3(ClassTool.Rnd(0.8f)-0.4f, ClassTool.Rnd(0.8f)-0.4f, ClassTool.Rnd(0.8f)-0.4f);
 							break;
 						case Bullet.Tame:
-							obj3.size=0.012f;
-							obj3.lostCount=2390;
-							obj3.speed=0.0f;
+							shot.size=0.012f;
+							shot.lostCount=2390;
+							shot.speed=0.0f;
 							break;
 						case Bullet.Flash:
 							lockon=null;
 							t=position+new Vector3(0.0f, 0.0f, 1.0f);
-							obj3.speed=0.002f;
-							obj3.Sound("se0001");
-							obj3.lostCount=550;
+							shot.speed=0.002f;
+							shot.Sound("se0001");
+							shot.lostCount=550;
 							break;
 						case Bullet.Bom:
 							t=position;
 							g.UpdatePosition(ref t,core.body.rotation, 0.6f);
 							t+=new Vector3(ClassTool.Rnd(0.4f)-0.2f, ClassTool.Rnd(0.4f)-0.2f, 0.2f);
-							obj3.speed=0.04f;
-							obj3.Sound("FlashE@32");
+							shot.speed=0.04f;
+							shot.Sound("FlashE@32");
 							break;
 						case Bullet.BigShot:
-							obj3.lostCount=120;
-							obj3.Sound("cursor25");
-							obj3.speed=0.06f;
+							shot.lostCount=120;
+							shot.Sound("cursor25");
+							shot.speed=0.06f;
 							break;
 						case Bullet.Dengeki:
-							obj3.blink=true;
-							obj3.lostCount=100;
-							obj3.speed=0.02f;
+							shot.blink=true;
+							shot.lostCount=100;
+							shot.speed=0.02f;
 							lockon=null;
 							break;
 						case Bullet.BossShot:
 						case Bullet.BossShot2:
-							obj3.lostCount=120;
-							obj3.speed=0.02f;
+							shot.lostCount=120;
+							shot.speed=0.02f;
 							break;
 						case Bullet.Saikoro:
-							obj4=core.g.classMake.partsHitEf.Clone();
-							obj4.position=position;
-							obj4.action=new delegateAction(obj4.Effect);
-							obj4.joint=obj3.joint;
-							obj4.g=g;
-							obj4.bone=this;
-							obj4.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateFromAxisAngle(new Vector3(0.0f, 1.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(1.0f, 0.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(0.0f, 0.0f, 1.0f), ClassTool.Rnd(pi)));
-							g.objList.AddLast(obj4);
-							obj3.speed=0.02f;
-							obj3.Sound("poire");
-							obj3.lostCount=100;
+							muzzleEffect=core.g.classMake.partsHitEf.Clone();
+							muzzleEffect.position=position;
+							muzzleEffect.action=new delegateAction(muzzleEffect.Effect);
+							muzzleEffect.joint=shot.joint;
+							muzzleEffect.g=g;
+							muzzleEffect.bone=this;
+							muzzleEffect.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateFromAxisAngle(new Vector3(0.0f, 1.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(1.0f, 0.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(0.0f, 0.0f, 1.0f), ClassTool.Rnd(pi)));
+							g.objList.AddLast(muzzleEffect);
+							shot.speed=0.02f;
+							shot.Sound("poire");
+							shot.lostCount=100;
 							break;
 						case Bullet.Laser:
-							obj3.rotX=0.0f;
-							obj3.rotZ=0.0f;
+							shot.rotX=0.0f;
+							shot.rotZ=0.0f;
 							// Pitch rises with laserCount: 3 gives 1.0 here, and 5 gives 1.0 for
 							// HiLaser.
-							obj3.Sound("tm2_sonic000", ((float)core.laserCount)*4.0f/12.0f);
+							shot.Sound("tm2_sonic000", ((float)core.laserCount)*4.0f/12.0f);
 							break;
 						case Bullet.HiLaser:
-							obj3.rotZ=ClassTool.Rnd(pi);
-							obj3.Sound("tm2_sonic000", ((float)core.laserCount)*4.0f/20.0f);
+							shot.rotZ=ClassTool.Rnd(pi);
+							shot.Sound("tm2_sonic000", ((float)core.laserCount)*4.0f/20.0f);
 							break;
 						case Bullet.Taihou:
-							obj3.speed=0.06f;
-							obj3.Sound("gun11");
-							obj3.lostCount=180;
-							g.UpdatePosition(ref obj3.position, r, 0.03f);
-							if(core.amy==Amy.White) obj3.speed-=0.01f;
+							shot.speed=0.06f;
+							shot.Sound("gun11");
+							shot.lostCount=180;
+							g.UpdatePosition(ref shot.position, r, 0.03f);
+							if(core.amy==Amy.White) shot.speed-=0.01f;
 							// Warns the player whenever a Taihou fires, whoever fires it.
 							g.nowPlayer.lockonWarning=57;
 							break;
 						case Bullet.Awp:
-							obj3.speed=0.08f;
-							obj3.Sound("Beep002@16St");
-							obj3.lostCount=80;
-							g.UpdatePosition(ref obj3.position, r, 0.03f);
-							if(core.amy==Amy.White) obj3.speed-=0.02f;
+							shot.speed=0.08f;
+							shot.Sound("Beep002@16St");
+							shot.lostCount=80;
+							g.UpdatePosition(ref shot.position, r, 0.03f);
+							if(core.amy==Amy.White) shot.speed-=0.02f;
 							break;
 						case Bullet.Beem:
 							t=position;
 							g.UpdatePosition(ref t,core.body.rotation, 1.0f);
-							speed2=0.01f;
-							obj3.speed=7.0f;
+							turnLimit=0.01f;
+							shot.speed=7.0f;
 							if(core.amy==Amy.Blue) {
-								obj3.damege=-10;
-								obj3.speed=17.0f;
+								shot.damege=-10;
+								shot.speed=17.0f;
 							}
 							// megaCount 5 gives lostCount 70, size 20 and hit radius 0.016.
-							obj3.lostCount=core.megaCount*12+10;
-							obj3.size=3.0f*core.megaCount+5.0f;
-							obj3.bs.Radius=0.04f*core.megaCount*0.08f;
-							obj3.hitFlag=false;
-							obj3.alpha=1.0f;
+							shot.lostCount=core.megaCount*12+10;
+							shot.size=3.0f*core.megaCount+5.0f;
+							shot.bs.Radius=0.04f*core.megaCount*0.08f;
+							shot.hitFlag=false;
+							shot.alpha=1.0f;
 							break;
 						// In C# the place of the default label does not matter; it catches only
 						// bullets not listed.
 						default:
-							obj4=core.g.classMake.partsHitEf.Clone();
-							obj4.position=position;
-							obj4.SetAction();
-							obj4.joint=obj3.joint;
-							obj4.bone=this;
-							obj4.g=g;
-							obj4.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateFromAxisAngle(new Vector3(0.0f, 1.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(1.0f, 0.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(0.0f, 0.0f, 1.0f), ClassTool.Rnd(pi)));
-							g.objList.AddLast(obj4);
-							obj3.speed=0.06f;
-							if(core.amy==Amy.White) obj3.speed-=0.02f;
-							obj3.Sound("shoot08");
-							obj3.lostCount=80;
+							muzzleEffect=core.g.classMake.partsHitEf.Clone();
+							muzzleEffect.position=position;
+							muzzleEffect.SetAction();
+							muzzleEffect.joint=shot.joint;
+							muzzleEffect.bone=this;
+							muzzleEffect.g=g;
+							muzzleEffect.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateFromAxisAngle(new Vector3(0.0f, 1.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(1.0f, 0.0f, 0.0f), ClassTool.Rnd(pi))*Matrix.CreateFromAxisAngle(new Vector3(0.0f, 0.0f, 1.0f), ClassTool.Rnd(pi)));
+							g.objList.AddLast(muzzleEffect);
+							shot.speed=0.06f;
+							if(core.amy==Amy.White) shot.speed-=0.02f;
+							shot.Sound("shoot08");
+							shot.lostCount=80;
 							break;
 						case Bullet.Tadantou:
-							obj3.speed=0.0f;
-							obj3.visible=false;
+							shot.speed=0.0f;
+							shot.visible=false;
 							break;
 						case Bullet.MiniHoming:
 							t=position+new Vector3(ClassTool.Rnd(0.1f), ClassTool.Rnd(0.1f), 0.5f);
 							lockon=null;
-							obj3.rotY=core.body.rotZ+ClassTool.Rnd(2.0f*pi);
-							obj3.speed=0.01f;
-							obj3.blink=true;
-							obj3.Sound("SfA1@11");
+							shot.rotY=core.body.rotZ+ClassTool.Rnd(2.0f*pi);
+							shot.speed=0.01f;
+							shot.blink=true;
+							shot.Sound("SfA1@11");
 							for(l=0; l<3; l++) {
 								core.g.smokePlumeParticles.AddParticle(position, Vector3.Zero);
 							}
 							// Warns only when the player is the target or in versus mode.
-							if((obj3.lockonCore==g.space)||Game1.vsFlag) g.nowPlayer.lockonWarning=60;
+							if((shot.lockonCore==g.space)||Game1.vsFlag) g.nowPlayer.lockonWarning=60;
 							break;
 						case Bullet.HiSpeedHoming:
-							obj3.lostCount=240;
+							shot.lostCount=240;
 							t=position+new Vector3(ClassTool.Rnd(0.1f)-0.05f, ClassTool.Rnd(0.1f)-0.05f, 0.1f);
 							lockon=null;
-							obj3.rotY=core.body.rotZ+pi/2.0f+ClassTool.Rnd(0.1f);
-							obj3.rotX=pi;
-							obj3.speed=0.004f;
-							obj3.blink=true;
-							obj3.Sound("SfA1@11");
+							shot.rotY=core.body.rotZ+pi/2.0f+ClassTool.Rnd(0.1f);
+							shot.rotX=pi;
+							shot.speed=0.004f;
+							shot.blink=true;
+							shot.Sound("SfA1@11");
 							for(m=0; m<3; m++) {
 								core.g.smokePlumeParticles.AddParticle(position, Vector3.Zero);
 							}
-							if((obj3.lockonCore==g.space)||Game1.vsFlag) g.nowPlayer.lockonWarning=60;
+							if((shot.lockonCore==g.space)||Game1.vsFlag) g.nowPlayer.lockonWarning=60;
 							break;
 						case Bullet.Homing:
-							obj3.lostCount=140;
+							shot.lostCount=140;
 							t=position+new Vector3(ClassTool.Rnd(0.1f)-0.05f, ClassTool.Rnd(0.1f)-0.05f, 0.1f);
 							lockon=null;
-							obj3.rotY=core.body.rotZ+pi/2.0f+ClassTool.Rnd(0.1f);
-							obj3.rotX=pi;
-							obj3.speed=0.004f;
-							obj3.blink=true;
-							obj3.Sound("SfA1@11");
+							shot.rotY=core.body.rotZ+pi/2.0f+ClassTool.Rnd(0.1f);
+							shot.rotX=pi;
+							shot.speed=0.004f;
+							shot.blink=true;
+							shot.Sound("SfA1@11");
 							for(n=0; n<3; n++) {
 								core.g.smokePlumeParticles.AddParticle(position, Vector3.Zero);
 							}
-							if((obj3.lockonCore==g.space)||Game1.vsFlag) g.nowPlayer.lockonWarning=60;
+							if((shot.lockonCore==g.space)||Game1.vsFlag) g.nowPlayer.lockonWarning=60;
 							break;
 						case Bullet.Ray:
 							t=position+new Vector3(ClassTool.Rnd(0.1f)-0.5f, ClassTool.Rnd(0.1f)-0.5f, ClassTool.Rnd(0.1f)-0.5f);
 							lockon=null;
-							obj3.rotZ=core.body.rotZ+pi/2.0f;
-							obj3.speed=0.004f;
-							obj3.Sound("shoot08");
+							shot.rotZ=core.body.rotZ+pi/2.0f;
+							shot.speed=0.004f;
+							shot.Sound("shoot08");
 							break;
 						case Bullet.Nikukyuu:
-							obj3.Sound("gun06");
+							shot.Sound("gun06");
 							// Scaled to 0.0012 with a small upward push. Speed is 0, so it waits
 							// until Shot releases it after 40 frames.
-							obj3.addPosition*=0.02f;
-							obj3.addPosition.Z+=0.005f;
-							obj3.speed=0.0f;
+							shot.addPosition*=0.02f;
+							shot.addPosition.Z+=0.005f;
+							shot.speed=0.0f;
 							break;
 						case Bullet.Tatikoma:
-							obj3.Sound("bom35");
-							obj3.addPosition*=0.02f;
-							obj3.size=0.006f;
-							obj3.explCount=20;
-							obj3.lostCount=200;
-							obj3.speed=0.02f;
+							shot.Sound("bom35");
+							shot.addPosition*=0.02f;
+							shot.size=0.006f;
+							shot.explCount=20;
+							shot.lostCount=200;
+							shot.speed=0.02f;
 							lockon=null;
 							t=position;
 							g.UpdatePosition(ref t, r, 1.6f);
 							t+=new Vector3(ClassTool.Rnd(0.8f)-0.4f, ClassTool.Rnd(0.8f)-0.4f, ClassTool.Rnd(0.8f)-0.4f);
 							break;
 						case Bullet.Primary:
-							obj3.Sound("gun06");
-							obj3.addPosition*=0.02f;
-							obj3.size=0.06f*core.megaCount/20.0f;
+							shot.Sound("gun06");
+							shot.addPosition*=0.02f;
+							shot.size=0.06f*core.megaCount/20.0f;
 							// Damage values are negative throughout and go to SetDamage as they
 							// are. megaCount 20 gives size 0.06, damege -600 and explCount 0;
 							// megaCount 10 gives 0.03, -300 and 20.
-							obj3.damege=(int)(-600.0f*core.megaCount/20.0f);
-							obj3.explCount=(20-core.megaCount)*2;
-							obj3.lostCount=200;
+							shot.damege=(int)(-600.0f*core.megaCount/20.0f);
+							shot.explCount=(20-core.megaCount)*2;
+							shot.lostCount=200;
 							break;
 						case Bullet.Doomsday:
 							lockon=null;
 							t=position+new Vector3(0.0f, 0.0f, 1.0f);
-							obj3.speed=0.002f;
-							obj3.Sound("gas00");
-							obj3.size=0.001f;
-							obj3.explCount=(20-core.megaCount)*2;
-							obj3.lostCount=800;
+							shot.speed=0.002f;
+							shot.Sound("gas00");
+							shot.size=0.001f;
+							shot.explCount=(20-core.megaCount)*2;
+							shot.lostCount=800;
 							break;
 					}
 					
 					// Without a lockon the shot aims straight at t. With one, FCS leads the target
-					// using speed and the turn limit speed2.
+					// using speed and turnLimit.
 					if(lockon==null) {
-						obj3.joint=ClassTool.LookAt(position, t);
+						shot.joint=ClassTool.LookAt(position, t);
 					}
 					else {
-						obj3.joint=ClassTool.FCS(core, lockon, obj3.speed, speed2, position);
+						shot.joint=ClassTool.FCS(core, lockon, shot.speed, turnLimit, position);
 					}
 					// Rotation is built from joint as X, then Y, then Z.
-					obj3.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationX(obj3.rotX)*Matrix.CreateRotationY(obj3.rotY)*Matrix.CreateRotationZ(obj3.rotZ));
-					obj3.SetAction();
+					shot.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationX(shot.rotX)*Matrix.CreateRotationY(shot.rotY)*Matrix.CreateRotationZ(shot.rotZ));
+					shot.SetAction();
 					// A clone may come from the pool with an old shotCount, and every per-shot
 					// timer in Shot counts from it.
-					obj3.shotCount=0;
-					core.list.AddLast(obj3);
+					shot.shotCount=0;
+					core.list.AddLast(shot);
 					// Only the first matching template fires. Leaving the foreach right after
 					// adding to core.list is required, because enumerating a LinkedList further
 					// after changing it throws.
@@ -419,7 +419,7 @@ namespace XNAseries2 {
 			Quaternion rot=Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationX(rotX)*Matrix.CreateRotationY(rotY)*Matrix.CreateRotationZ(rotZ));
 			// Cleared by every shot of this core each frame and set again only by a running Sword.
 			core.swordFlag=false;
-			if(hitFlag) t=(Type)2367;
+			if(hitFlag) t=(Type.ShotHit | Type.Bullet);
 			switch(bullet) {
 				case Bullet.Shield:
 					target_homing=true;
@@ -854,9 +854,9 @@ namespace XNAseries2 {
 					}
 					else
 					if(shotCount<300) {
-						Vector3 pp=core.body.position;
-						g.UpdatePosition(ref pp, core.body.rotation, 15.6f);
-						joint=ClassTool.Homing(joint, position, pp, 2.4f/360.0f*2.0f*pi);
+						Vector3 aimPoint=core.body.position;
+						g.UpdatePosition(ref aimPoint, core.body.rotation, 15.6f);
+						joint=ClassTool.Homing(joint, position, aimPoint, 2.4f/360.0f*2.0f*pi);
 					}
 					break;
 				case Bullet.HiSpeedHoming:
@@ -874,9 +874,9 @@ namespace XNAseries2 {
 								joint=ClassTool.Homing(joint, position, lockonCore.position, 4.5f/360.0f*2.0f*pi);
 							}
 							else {
-								Vector3 pp=core.body.position;
-								g.UpdatePosition(ref pp, core.body.rotation, 35.6f);
-								joint=ClassTool.Homing(joint, position, pp, 4.5f/360.0f*2.0f*pi);
+								Vector3 aimPoint=core.body.position;
+								g.UpdatePosition(ref aimPoint, core.body.rotation, 35.6f);
+								joint=ClassTool.Homing(joint, position, aimPoint, 4.5f/360.0f*2.0f*pi);
 							}
 						}
 						speed=0.04f;
@@ -912,9 +912,9 @@ namespace XNAseries2 {
 							joint=ClassTool.Homing(joint, position, lockonCore.position, 3.6f/360.0f*2.0f*pi);
 						}
 						else {
-							Vector3 pp=core.body.position;
-							g.UpdatePosition(ref pp, core.body.rotation, 15.6f);
-							joint=ClassTool.Homing(joint, position, pp, 3.6f/360.0f*2.0f*pi);
+							Vector3 aimPoint=core.body.position;
+							g.UpdatePosition(ref aimPoint, core.body.rotation, 15.6f);
+							joint=ClassTool.Homing(joint, position, aimPoint, 3.6f/360.0f*2.0f*pi);
 						}
 					}
 					if(shotCount>40) {
@@ -2097,38 +2097,37 @@ namespace XNAseries2 {
 					// Size jumps away from the trigger value, so the first-frame check cannot
 					// repeat.
 					size=15.1f;
-					// This local hides the core field for the rest of the block.
-					ClassCore core=new ClassCore(g);
+					ClassCore newCore=new ClassCore(g);
 					switch(g.stage) {
 						case 3:
-							core.Enemy2(g.classMake.partsList);
+							newCore.Enemy2(g.classMake.partsList);
 							break;
 						case 4:
-							core.Kodomo(g.classMake.partsList);
+							newCore.Kodomo(g.classMake.partsList);
 							break;
 						case 5:
 							// Four legs spawn at quarter turns, 1.3 out, each counted in
 							// enemyCount, before the last boss.
 							for(int n=0; n<4; n++) {
-								core.Legs(g.classMake.partsList);
-								core.body.position=position;
-								core.Reset();
-								core.body.rotZ=(pi/2.0f)*n;
-								core.body.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationX(core.body.rotX)*Matrix.CreateRotationY(core.body.rotY)*Matrix.CreateRotationZ(core.body.rotZ));
-								g.UpdatePosition(ref core.body.position, core.body.rotation, 1.3f);
-								g.targetlist.AddLast(core);
+								newCore.Legs(g.classMake.partsList);
+								newCore.body.position=position;
+								newCore.Reset();
+								newCore.body.rotZ=(pi/2.0f)*n;
+								newCore.body.rotation=Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationX(newCore.body.rotX)*Matrix.CreateRotationY(newCore.body.rotY)*Matrix.CreateRotationZ(newCore.body.rotZ));
+								g.UpdatePosition(ref newCore.body.position, newCore.body.rotation, 1.3f);
+								g.targetlist.AddLast(newCore);
 								g.enemyCount++;
-								core=new ClassCore(g);
+								newCore=new ClassCore(g);
 							}
-							core.LastBoss(g.classMake.partsList);
+							newCore.LastBoss(g.classMake.partsList);
 							break;
 						default:
-							core.Nezumi(g.classMake.partsList);
+							newCore.Nezumi(g.classMake.partsList);
 							break;
 					}
-					core.body.position=position;
-					core.Reset();
-					g.targetlist.AddLast(core);
+					newCore.body.position=position;
+					newCore.Reset();
+					g.targetlist.AddLast(newCore);
 					remove=true;
 				}
 			}
@@ -2333,7 +2332,7 @@ namespace XNAseries2 {
 				g.objList.AddLast(obj);
 				g.space.stamina+=1200;
 				g.message="ENERGY CHARGE";
-				g.SetStress(544, 448);
+				g.SetStress(Game1.CenterMessageX, Game1.CenterMessageY);
 				// The cap is maxStamina, plus 1000 when option is 0.
 				if(g.space.stamina>(g.space.option==0 ? 1000+g.space.maxStamina : g.space.maxStamina)) {
 					g.space.stamina=g.space.option==0 ? 1000+g.space.maxStamina : g.space.maxStamina;
@@ -2648,7 +2647,7 @@ namespace XNAseries2 {
 					g.centerMessageCount=150;
 					g.centerMessage=0;
 					g.message="GATE OPEN";
-					g.SetStress(544, 448);
+					g.SetStress(Game1.CenterMessageX, Game1.CenterMessageY);
 					Sound("se0001");
 				}
 				sizeZ+=0.01f;
@@ -2699,7 +2698,7 @@ namespace XNAseries2 {
 					}
 					if(g.space==cc) {
 						g.message="ENERGY CHARGE";
-						g.SetStress(544, 448);
+						g.SetStress(Game1.CenterMessageX, Game1.CenterMessageY);
 					}
 					if(cc.stamina>(cc.option==0 ? 1000+cc.maxStamina : cc.maxStamina)) {
 						cc.stamina=cc.option==0 ? 1000+cc.maxStamina : cc.maxStamina;
@@ -2950,7 +2949,7 @@ namespace XNAseries2 {
 				}
 				// The emitter sits at the game position turned a quarter about X and scaled by
 				// 385.
-				emitter.Position=Vector3.Transform(position, Matrix.CreateRotationX(pi/2.0f))*385.0f;
+				emitter.Position=Vector3.Transform(position, Matrix.CreateRotationX(pi/2.0f))*Game1.listenerScale;
 				emitter.Up=Vector3.Up;
 				emitter.DopplerScale=10.0f;
 				engineSound.Apply3D(g.listener, emitter);
@@ -2977,7 +2976,7 @@ namespace XNAseries2 {
 				if(emitter==null) {
 					emitter=new AudioEmitter();
 				}
-				emitter.Position=Vector3.Transform(position, Matrix.CreateRotationX(pi/2.0f))*385.0f;
+				emitter.Position=Vector3.Transform(position, Matrix.CreateRotationX(pi/2.0f))*Game1.listenerScale;
 				emitter.Up=Vector3.Up;
 				emitter.DopplerScale=10.0f;
 				engineSound.Apply3D(g.listener, emitter);
@@ -3071,11 +3070,11 @@ namespace XNAseries2 {
 			if(range>2.0f) return;
 			Plane plane=new Plane(Vector3.Up, -0.0001f);
 			Vector3 lightDirection=Vector3.Right*0.0f + Vector3.Up * 1500.0f;
-			Vector3 vv;
-			vv=new Vector3();
-			vv=position;
-			vv.Z=0.0f;
-			world=Matrix.CreateScale(size) * Matrix.CreateRotationX(pi/2.0f)*Matrix.CreateFromQuaternion(shadowRotation)* Matrix.CreateTranslation(vv);
+			Vector3 groundPosition;
+			groundPosition=new Vector3();
+			groundPosition=position;
+			groundPosition.Z=0.0f;
+			world=Matrix.CreateScale(size) * Matrix.CreateRotationX(pi/2.0f)*Matrix.CreateFromQuaternion(shadowRotation)* Matrix.CreateTranslation(groundPosition);
 			world=Matrix.CreateShadow(Vector3.Normalize(lightDirection), plane) * world;
 			Matrix[] transforms=new Matrix[model.Bones.Count];
 			model.CopyAbsoluteBoneTransformsTo(transforms);
