@@ -2101,8 +2101,8 @@ namespace XNAseries2
 						}
 						if ((this.thinkCount % 20) == 0 && this.k.core != null)
 						{
-							float _position = ClassTool.PositionLength(this.k.core.position - this.position);
-							if (_position < 0.42f && this.g.stage != 1 && this.g.targetlist.Count < 7)
+							float _length = ClassTool.PositionLength(this.k.core.position - this.position);
+							if (_length < 0.42f && this.g.stage != 1 && this.g.targetlist.Count < 7)
 							{
 								ClassCore _core = new ClassCore(this.g);
 								//ボル君はディスルフィド君へ名称変更
@@ -2113,7 +2113,7 @@ namespace XNAseries2
 								_core.k.core = this.k.core;
 								this.g.targetlist.AddFirst(_core);
 							}
-							if (_position < 0.5f)
+							if (_length < 0.5f)
 							{
 								if (ClassTool.Rnd(6) == 0)
 								{
@@ -2124,7 +2124,7 @@ namespace XNAseries2
 									this.sidemoveadd = 0.006f;
 								}
 							}
-							if (_position > 0.3f)
+							if (_length > 0.3f)
 							{
 								this.Forward();
 							}
@@ -2150,7 +2150,7 @@ namespace XNAseries2
 		private void BollThink()
 		{
 			{
-				float _position = 0.0f;
+				float _length = 0.0f;
 				this.body.SetAnm(Attack.Run);
 				switch (this.thinkStatus)
 				{
@@ -2166,7 +2166,7 @@ namespace XNAseries2
 						}
 						break;
 				}
-				_position = ClassTool.PositionLength(this.g.space.position - this.position);
+				_length = ClassTool.PositionLength(this.g.space.position - this.position);
 				if ((this.thinkCount % 650) == 80)
 				{
 					this.AttackAction(Attack.Jamp);
@@ -2174,7 +2174,7 @@ namespace XNAseries2
 				// The fuse starts within 0.1 of the player. It advances only in the first 10
 				// frames of each 20-frame cycle, so the explosion comes 61 fuse steps, about 120
 				// frames, later.
-				if (_position < 0.1f && this.fireCount == 0)
+				if (_length < 0.1f && this.fireCount == 0)
 				{
 					this.fireCount++;
 				}
@@ -2208,7 +2208,7 @@ namespace XNAseries2
 		private void QThink()
 		{
 			CommonThink();
-			Single _size;
+			Single _arrow;
 			switch (thinkStatus)
 			{
 				case ThinkStatus.Meet:
@@ -2238,9 +2238,9 @@ namespace XNAseries2
 						// After the warp the unit lands about 1 unit from the target on a random
 						// bearing from 0 to π, with Z shifted by -0.3 to +0.2.
 						body.Z = body.Z + ClassTool.Rnd(0.5f) - 0.3f;
-						_size = ClassTool.Rnd(pi);
-						body.X = body.X + (Single)Math.Cos(_size);
-						body.Y = body.Y - (Single)Math.Sin(_size);
+						_arrow = ClassTool.Rnd(pi);
+						body.X = body.X + (Single)Math.Cos(_arrow);
+						body.Y = body.Y - (Single)Math.Sin(_arrow);
 						ChangeArrow(1);
 					}
 					break;
@@ -2276,9 +2276,9 @@ namespace XNAseries2
 						body.Sound("warp02");
 						body.position = k.core.body.position;
 						body.Z = body.Z + ClassTool.Rnd(0.5f) - 0.3f;
-						_size = ClassTool.Rnd(pi);
-						body.X = body.X + (Single)Math.Cos(_size);
-						body.Y = body.Y - (Single)Math.Sin(_size);
+						_arrow = ClassTool.Rnd(pi);
+						body.X = body.X + (Single)Math.Cos(_arrow);
+						body.Y = body.Y - (Single)Math.Sin(_arrow);
 						ChangeArrow(1);
 					}
 					break;
@@ -2674,8 +2674,8 @@ namespace XNAseries2
 						}
 						if ((thinkCount % 50) == 0 && k.core != null)
 						{
-							float _position = ClassTool.PositionLength(k.core.position - position);
-							if (_position < 1.3f)
+							float _length = ClassTool.PositionLength(k.core.position - position);
+							if (_length < 1.3f)
 							{
 								Int32 _r = ClassTool.Rnd(4);
 								switch (_r)
@@ -2764,8 +2764,8 @@ namespace XNAseries2
 					}
 					if ((thinkCount % 50) == 0 && k.core != null)
 					{
-						Single _position = ClassTool.PositionLength(k.core.position - position);
-						if (_position < 1.0f)
+						Single _length = ClassTool.PositionLength(k.core.position - position);
+						if (_length < 1.0f)
 						{
 							Single _i = ClassTool.Sabun(ClassTool.GetArrow(k.position.X, k.position.Y, position.X, position.Y), body.rotZ);
 							if (_i < pi)
@@ -3060,11 +3060,11 @@ namespace XNAseries2
 						if (ClassTool.PositionLength(goPosition - position) >= 0.3f && thinkScanCount > 1000)
 						{
 							thinkScanCount = 0;
-							Single _i = ClassTool.Rnd(6.2831855f);
+							Single _arrow = ClassTool.Rnd(ClassTool.wPi);
 							switch (command)
 							{
 								case Command.Free:
-									goPosition = position + new Vector3((Single)Math.Sin(_i) * 3.0f, (Single)Math.Cos(_i) * 3.0f, 0.0f);
+									goPosition = position + new Vector3((Single)Math.Sin(_arrow) * 3.0f, (Single)Math.Cos(_arrow) * 3.0f, 0.0f);
 									thinkStatus = ThinkStatus.Meet;
 									break;
 								default:
@@ -3583,7 +3583,7 @@ namespace XNAseries2
 				if (this.g.space == this)
 				{
 					this.g.message = "ENERGY EMPTY";
-					this.g.SetStress(544, 448);
+					this.g.SetStress(Game1.CenterMessageX, Game1.CenterMessageY);
 				}
 			}
 		}
@@ -3804,10 +3804,10 @@ namespace XNAseries2
 							if (swordCount < 0 && g.nowPlayer.rightCount == 0)
 							{
 								body.SetAnm(Attack.Fang);
-								System.Collections.IEnumerator enumerator2 = list.GetEnumerator();
-								while (enumerator2.MoveNext())
+								System.Collections.IEnumerator enumerator = list.GetEnumerator();
+								while (enumerator.MoveNext())
 								{
-									ClassParts _p = (ClassParts)enumerator2.Current;
+									ClassParts _p = (ClassParts)enumerator.Current;
 									if (_p.type == Type.Secondary)
 									{
 										_p.Fire(this.position, this.rotation, Bullet.Sword, this);
@@ -3831,11 +3831,11 @@ namespace XNAseries2
 						case 0:
 							if (attack == Attack.Dive && swordCount < 0 && g.nowPlayer.rightCount == 0)
 							{
-								foreach (ClassCore core2 in g.targetlist)
+								foreach (ClassCore _core in g.targetlist)
 								{
 									// A sword strike needs an enemy within 0.1 in height and
 									// within 0.2 plus that enemy's radius.
-									if (core2.amy != amy && position.Z - core2.position.Z < 0.1f && position.Z - core2.position.Z > -0.1f && ClassTool.PositionLength(position - core2.position) < 0.2f + core2.body.bs.Radius)
+									if (_core.amy != amy && position.Z - _core.position.Z < 0.1f && position.Z - _core.position.Z > -0.1f && ClassTool.PositionLength(position - _core.position) < 0.2f + _core.body.bs.Radius)
 									{
 										foreach (ClassParts _p in list)
 										{
@@ -4794,8 +4794,8 @@ namespace XNAseries2
 					{
 						// The dash runs dashCount*14+40 frames for the player's unit and 150
 						// frames for AI. The stamina cost below is that length plus 200.
-						this.lockCount = (Int32)(this.g.nowPlayer.dashCount * 14 + 40);
-						this.diveCount = (Int32)(this.g.nowPlayer.dashCount * 14 + 40);
+						this.lockCount = this.g.nowPlayer.dashCount * 14 + 40;
+						this.diveCount = this.g.nowPlayer.dashCount * 14 + 40;
 						this.diveRotation = this.k.rotation;
 					}
 					else
@@ -4899,12 +4899,12 @@ namespace XNAseries2
 					// Jump reach is the distance divided by 50 frames, with the distance capped at
 					// 2.0 and the result capped at twice moveSpeed. Example: moveSpeed 0.005 and
 					// distance 0.3 give 0.006, capped to 0.01.
-					Single _i = ClassTool.PositionLength(this.goPosition - this.position);
-					if (_i > 2.0f)
+					Single _length = ClassTool.PositionLength(this.goPosition - this.position);
+					if (_length > 2.0f)
 					{
-						_i = 2.0f;
+						_length = 2.0f;
 					}
-					this.jampmoveadd = _i / 50.0f;
+					this.jampmoveadd = _length / 50.0f;
 					if (this.jampmoveadd > this.moveSpeed * 2.0f)
 					{
 						this.jampmoveadd = this.moveSpeed * 2.0f;
@@ -4934,12 +4934,12 @@ namespace XNAseries2
 							_r--;
 						}
 					}
-					_i = ClassTool.PositionLength(this.goPosition - this.position);
-					if (_i > 2.0f)
+					_length = ClassTool.PositionLength(this.goPosition - this.position);
+					if (_length > 2.0f)
 					{
-						_i = 2.0f;
+						_length = 2.0f;
 					}
-					this.jampmoveadd = _i / 60.0f;
+					this.jampmoveadd = _length / 60.0f;
 					if (this.jampmoveadd > this.moveSpeed * 2.0f)
 					{
 						this.jampmoveadd = this.moveSpeed * 2.0f;
@@ -5227,7 +5227,7 @@ namespace XNAseries2
 		{
 			// Captures climbFlag before it is cleared below; the ceiling test and the roll update
 			// later in this frame need last frame's climbing state, not the value just reset.
-			Boolean _flag = this.climbFlag;
+			Boolean _oldClimbFlag = this.climbFlag;
 			if (Game1.vsFlag)
 			{
 				foreach (PlayerData pd in g.pd)
@@ -5287,11 +5287,11 @@ namespace XNAseries2
 				// Splits forward speed and side speed into components along the body heading,
 				// using the yaw offset between body.rotZ and spaceRotZ. cos(x+π/2) equals -sin(x),
 				// so this is a plain 2D rotation.
-				float _j = (float) (Math.Cos(_orz) * this.spacemoveadd - Math.Cos(_orz + Math.PI / 2.0f) * this.sidemoveadd);
+				float _forward = (float) (Math.Cos(_orz) * this.spacemoveadd - Math.Cos(_orz + Math.PI / 2.0f) * this.sidemoveadd);
 				float _side = (float) (-Math.Sin(_orz) * this.spacemoveadd + Math.Sin(_orz + Math.PI / 2.0f) * this.sidemoveadd);
-				this.g.UpdatePosition(ref this.body.position, this.body.rotation, _j);
+				this.g.UpdatePosition(ref this.body.position, this.body.rotation, _forward);
 				this.g.UpdatePosition(ref this.body.position, this.body.rotation * Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationZ((Single)Math.PI / 2.0f)), _side);
-				if (!_flag)
+				if (!_oldClimbFlag)
 				{
 					this.body.rotY = -this.sidemoveadd * 10.0f;
 					this.spaceRotY += ClassTool.Sabun(this.spaceRotY, this.body.rotY * 2.0f) / 10.0f;
@@ -5330,17 +5330,17 @@ namespace XNAseries2
 			}
 			if (_wall != null && _wall.type == Type.Wall && this.body != null)
 			{
-				float _r = _wall.box.Min.X;
-				float _s = _wall.box.Min.Y;
-				float _t = _wall.box.Max.X;
-				float _u = _wall.box.Max.Y;
+				float _minX = _wall.box.Min.X;
+				float _minY = _wall.box.Min.Y;
+				float _maxX = _wall.box.Max.X;
+				float _maxY = _wall.box.Max.Y;
 				// Distances from the unit to the four edges of the wall's box in the XY plane. The
 				// nearest edge decides which face is being touched: 1 is min Y, 4 is max X, 3 is
 				// max Y, 2 is min X.
-				float _v = ClassTool.GetB(_r, _s, _t, _s, this.X, this.Y);
-				float _w = ClassTool.GetB(_t, _s, _t, _u, this.X, this.Y);
-				float _x = ClassTool.GetB(_t, _u, _r, _u, this.X, this.Y);
-				float _y = ClassTool.GetB(_r, _u, _r, _s, this.X, this.Y);
+				float _edgeMinY = ClassTool.GetB(_minX, _minY, _maxX, _minY, this.X, this.Y);
+				float _edgeMaxX = ClassTool.GetB(_maxX, _minY, _maxX, _maxY, this.X, this.Y);
+				float _edgeMaxY = ClassTool.GetB(_maxX, _maxY, _minX, _maxY, this.X, this.Y);
+				float _edgeMinX = ClassTool.GetB(_minX, _maxY, _minX, _minY, this.X, this.Y);
 				// A unit moving backwards never starts climbing.
 				if (this.spacemoveadd < 0.0f)
 				{
@@ -5348,7 +5348,7 @@ namespace XNAseries2
 				}
 				// Under the wall only counts as a ceiling hit when the unit was already climbing
 				// last frame. 0 is standing on top and 5 is under the ceiling.
-				if (this.body.Z <= _wall.box.Min.Z - this.radius && _flag)
+				if (this.body.Z <= _wall.box.Min.Z - this.radius && _oldClimbFlag)
 				{
 					// wallCount acts as a 10-frame cooldown before the face can change again, so
 					// the unit does not flicker between two faces near a corner.
@@ -5366,7 +5366,7 @@ namespace XNAseries2
 						this.wallAction = 0;
 					}
 				}
-				else if (_v < _w && _v < _x && _v < _y)
+				else if (_edgeMinY < _edgeMaxX && _edgeMinY < _edgeMaxY && _edgeMinY < _edgeMinX)
 				{
 					if (this.wallAction != 1 && this.wallCount < 0)
 					{
@@ -5374,7 +5374,7 @@ namespace XNAseries2
 						this.wallAction = 1;
 					}
 				}
-				else if (_y < _v && _y < _x && _y < _w)
+				else if (_edgeMinX < _edgeMinY && _edgeMinX < _edgeMaxY && _edgeMinX < _edgeMaxX)
 				{
 					if (this.wallAction != 2 && this.wallCount < 0)
 					{
@@ -5382,7 +5382,7 @@ namespace XNAseries2
 						this.wallAction = 2;
 					}
 				}
-				else if (_x < _v && _x < _w && _x < _y)
+				else if (_edgeMaxY < _edgeMinY && _edgeMaxY < _edgeMaxX && _edgeMaxY < _edgeMinX)
 				{
 					if (this.wallAction != 3 && this.wallCount < 0)
 					{
@@ -5390,7 +5390,7 @@ namespace XNAseries2
 						this.wallAction = 3;
 					}
 				}
-				else if (_w < _v && _w < _x && _w < _y && this.wallAction != 4 && this.wallCount < 0)
+				else if (_edgeMaxX < _edgeMinY && _edgeMaxX < _edgeMaxY && _edgeMaxX < _edgeMinX && this.wallAction != 4 && this.wallCount < 0)
 				{
 					this.wallCount = 10;
 					this.wallAction = 4;
@@ -5407,7 +5407,7 @@ namespace XNAseries2
 						this.flyFlag = false;
 						break;
 					case 1:
-						this.body.Y = _s - this.radius + 0.001f;
+						this.body.Y = _minY - this.radius + 0.001f;
 						if (_climb)
 						{
 							this.climbFlag = true;
@@ -5422,7 +5422,7 @@ namespace XNAseries2
 						}
 						break;
 					case 2:
-						this.body.X = _r - this.radius + 0.001f;
+						this.body.X = _minX - this.radius + 0.001f;
 						if (_climb)
 						{
 							this.climbFlag = true;
@@ -5435,7 +5435,7 @@ namespace XNAseries2
 						}
 						break;
 					case 3:
-						this.body.Y = _u + this.radius - 0.001f;
+						this.body.Y = _maxY + this.radius - 0.001f;
 						if (_climb)
 						{
 							this.climbFlag = true;
@@ -5448,7 +5448,7 @@ namespace XNAseries2
 						}
 						break;
 					case 4:
-						this.body.X = _t + this.radius - 0.001f;
+						this.body.X = _maxX + this.radius - 0.001f;
 						if (_climb)
 						{
 							this.climbFlag = true;
@@ -5651,7 +5651,7 @@ namespace XNAseries2
 			{
 				this.shieldBreak = 500;
 				this.g.message = "SHIELD BREAK";
-				this.g.SetStress(544, 448);
+				this.g.SetStress(Game1.CenterMessageX, Game1.CenterMessageY);
 				this.g.SoundVoice("v_shieldbreak");
 			}
 			else
@@ -5794,7 +5794,7 @@ namespace XNAseries2
 				this.g.message = "DESTRUCTION " + this.name;
 				if (this.amy != Amy.Red && !Game1.vsFlag)
 				{
-					this.g.SetStress(544, 448);
+					this.g.SetStress(Game1.CenterMessageX, Game1.CenterMessageY);
 				}
 				this.SetDestruction();
 				this.life = 0;
