@@ -1442,14 +1442,11 @@ namespace XNAseries2
             // it.
             g.spBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Texture, SaveStateMode.None);
 
-            Vector2 vec;
-            vec = new Vector2(0, 0);
-
             if (maketexture != null)
             {
                 // color starts at 255 on init; the "NEED 50 RED ORE" hint blinks by testing color
                 // below 130.
-                g.spBatch.Draw(maketexture, vec, new Color(color, color, color));
+                g.spBatch.Draw(maketexture, new Vector2(0, 0), new Color(color, color, color));
             }
 
             // When selectCore is not in team, index ends at team.Length, which selects the source
@@ -1496,7 +1493,7 @@ namespace XNAseries2
                 int c = 0;
                 if (!g.nowPlayer.weaponSelect)
                 {
-                    g.Font.Draw(g, g.nowPlayer.selectCore.name, FontStyle.String, 320, (int)(384));
+                    g.Font.Draw(g, g.nowPlayer.selectCore.name, FontStyle.String, 320, 384);
                 }
                 // weaponNoUse is cleared here and set again in the loop below, so it reflects only
                 // the last Draw while the weapon page is shown; ButtonNext(4) reads it.
@@ -1512,7 +1509,7 @@ namespace XNAseries2
                     {
                         if (cp.name != null && cp.name != "")
                         {
-                            g.Font.Draw(g, cp.name, FontStyle.String, 32, (int)(520 + c * 16 + 32));
+                            g.Font.Draw(g, cp.name, FontStyle.String, 32, 520 + c * 16 + 32);
                             c++;
                         }
                     }
@@ -1526,17 +1523,17 @@ namespace XNAseries2
                             {
                                 if (cp.name != null && !Game1.vsFlag)
                                 {
-                                    g.Font.Draw(g, cp.name, FontStyle.String, 320, (int)(256 + 48));
+                                    g.Font.Draw(g, cp.name, FontStyle.String, 320, 256 + 48);
                                     // Damage and energy are stored as negative numbers and negated
                                     // for display; e.g. damege -25 shows as 25.
-                                    g.Font.Draw(g, "DAMAGE : " + (-cp.damege), FontStyle.String, 320, (int)(256 + 80));
-                                    g.Font.Draw(g, "RELOAD : " + cp.reload, FontStyle.String, 320, (int)(256 + 96));
-                                    g.Font.Draw(g, "ENERGY : " + (-cp.useStamina), FontStyle.String, 320, (int)(256 + 112));
+                                    g.Font.Draw(g, "DAMAGE : " + (-cp.damege), FontStyle.String, 320, 256 + 80);
+                                    g.Font.Draw(g, "RELOAD : " + cp.reload, FontStyle.String, 320, 256 + 96);
+                                    g.Font.Draw(g, "ENERGY : " + (-cp.useStamina), FontStyle.String, 320, 256 + 112);
                                     // Locked only outside versus mode; the enclosing test skips
                                     // this whole block when vsFlag is set.
                                     if(!g.id.setlist[g.nowPlayer.secondary] && color < 130)
                                     {
-                                        g.Font.Draw(g, "- NEED 50 RED ORE -", FontStyle.String, 460, (int)(320));
+                                        g.Font.Draw(g, "- NEED 50 RED ORE -", FontStyle.String, 460, 320);
                                     }
                                     if (!g.id.setlist[g.nowPlayer.secondary])
                                     {
@@ -1786,16 +1783,16 @@ namespace XNAseries2
                                 // participants get their animator back if it was removed earlier.
                                 foreach (ClassCore bb2 in g.team)
                                 {
-                                    bool ooo = true;
+                                    bool notInBattle = true;
                                     foreach (ClassCore cc in g.targetlist)
                                     {
                                         if (bb2 == cc)
                                         {
-                                            ooo = false;
+                                            notInBattle = false;
                                             break;
                                         }
                                     }
-                                    if (ooo)
+                                    if (notInBattle)
                                     {
                                         bb2.body.Lost();
                                         if (bb2.body.animator != null)
@@ -1946,12 +1943,12 @@ namespace XNAseries2
                             }
                             foreach (ClassCore bb2 in g.team)
                             {
-                                bool ooo = true;
+                                bool notInBattle = true;
                                 foreach (ClassCore cc in g.player)
                                 {
                                     if (bb2 == cc)
                                     {
-                                        ooo = false;
+                                        notInBattle = false;
                                         break;
                                     }
                                 }
@@ -1959,9 +1956,9 @@ namespace XNAseries2
                                 // found in g.player.
                                 if(bb2 == g.enetarget)
                                 {
-                                    ooo = false;
+                                    notInBattle = false;
                                 }
-                                if (ooo)
+                                if (notInBattle)
                                 {
                                     bb2.body.Lost();
                                     if (bb2.body.animator != null)
@@ -2295,7 +2292,7 @@ namespace XNAseries2
                 g.id.useFrame[0] = true;
                 g.id.useFrame[5] = true;
 
-                int time = 0;
+                int frameIndex = 0;
                 useFrame.Clear();
                 // The index into id.useFrame is the index into team; flags past the end of team
                 // are ignored.
@@ -2303,12 +2300,12 @@ namespace XNAseries2
                 {
                     if(un)
                     {
-                        if(g.team.Length > time)
+                        if(g.team.Length > frameIndex)
                         {
-                            useFrame.Add(g.team[time]);
+                            useFrame.Add(g.team[frameIndex]);
                         }
                     }
-                    time++;
+                    frameIndex++;
                 }
 
                 foreach (ClassCore k in g.team)

@@ -458,7 +458,7 @@ namespace XNAseries2
             string str;
             float x = 0;
             float y = 0;
-            int dog = 0;
+            int warpStartCount = 0;
             ClassCore core;
             ClassParts parts;
             int i, j, k, l;
@@ -789,10 +789,10 @@ namespace XNAseries2
                             parts = classMake.partsZako.Clone();
                             parts.actionFlag = Action.None;
                             parts.action = parts.SoldierLoad;
-                            parts.count = dog;
+                            parts.count = warpStartCount;
                             parts.visible = false;
                             enemyCount += 2;
-                            dog -= 500;
+                            warpStartCount -= 500;
                             break;
 
                         case "5":
@@ -808,10 +808,10 @@ namespace XNAseries2
                             parts = classMake.partsZako.Clone();
                             parts.actionFlag = Action.None;
                             parts.action = parts.QLoad;
-                            parts.count = dog;
+                            parts.count = warpStartCount;
                             parts.visible = false;
                             enemyCount += 5;
-                            dog -= 500;
+                            warpStartCount -= 500;
                             break;
 
                         case "7":
@@ -841,10 +841,10 @@ namespace XNAseries2
                             parts = classMake.partsZako.Clone();
                             parts.actionFlag = Action.None;
                             parts.action = parts.Zako;
-                            parts.count = dog;
+                            parts.count = warpStartCount;
                             parts.visible = false;
                             enemyCount++;
-                            dog -= 600;
+                            warpStartCount -= 600;
                             break;
 
                         case "+":
@@ -907,20 +907,20 @@ namespace XNAseries2
                 space = team[0];
             }
 
-            int flag = 0;
-            foreach (ClassCore aaa in player)
+            int startIndex = 0;
+            foreach (ClassCore playerCore in player)
             {
-                aaa.setPosition = startPositon[flag];
-                aaa.body.position = aaa.setPosition;
-                aaa.position = aaa.setPosition;
-                aaa.body.rotX = 0;
-                aaa.body.rotY = 0;
-                aaa.body.rotZ = ClassTool.GetArrow(0, 0, aaa.body.position.X, aaa.body.position.Y);
+                playerCore.setPosition = startPositon[startIndex];
+                playerCore.body.position = playerCore.setPosition;
+                playerCore.position = playerCore.setPosition;
+                playerCore.body.rotX = 0;
+                playerCore.body.rotY = 0;
+                playerCore.body.rotZ = ClassTool.GetArrow(0, 0, playerCore.body.position.X, playerCore.body.position.Y);
 
-                aaa.spaceRotX = 0;
-                aaa.spaceRotY = 0;
-                aaa.spaceRotZ = aaa.body.rotZ;
-                flag++;
+                playerCore.spaceRotX = 0;
+                playerCore.spaceRotY = 0;
+                playerCore.spaceRotZ = playerCore.body.rotZ;
+                startIndex++;
             }
 
         }
@@ -1074,9 +1074,9 @@ namespace XNAseries2
             float sec = 0;
             int i, j, k;
             MouseState currentMouseState;
-            foreach (ClassCore player2 in player)
+            foreach (ClassCore playerCore in player)
             {
-                if (double.IsNaN(player2.position.X))
+                if (double.IsNaN(playerCore.position.X))
                 {
                     sec = 0;
                 }
@@ -2090,10 +2090,10 @@ namespace XNAseries2
                                             break;
                                     }
                                 }
-                                float lock_kaku = (float)(2 * pi - (t.body.rotZ - space.spaceRotZ) + pi);
+                                float lock_kaku = 2 * pi - (t.body.rotZ - space.spaceRotZ) + pi;
 
                                 float lock_long = ClassTool.GetLong(space.body.X, space.body.Y, t.body.X, t.body.Y) * 30;
-                                float lock_arrow = (float)(space.spaceRotZ - ClassTool.GetArrow(space.body.X, space.body.Y, t.body.X, t.body.Y));
+                                float lock_arrow = space.spaceRotZ - ClassTool.GetArrow(space.body.X, space.body.Y, t.body.X, t.body.Y);
                                 float sinparam = (float)(-Math.Sin(lock_arrow)) * lock_long;
                                 float cosparam = (float)Math.Cos(lock_arrow) * lock_long;
                                 if (far > lock_long && t.amy != Amy.Blue)
@@ -2160,7 +2160,7 @@ namespace XNAseries2
                                         {
                                             lock_long = 96;
                                         }
-                                        lock_arrow = (float)(space.spaceRotZ - ClassTool.GetArrow(space.body.X, space.body.Y, part.X, part.Y));
+                                        lock_arrow = space.spaceRotZ - ClassTool.GetArrow(space.body.X, space.body.Y, part.X, part.Y);
                                         sinparam = (float)(-Math.Sin(lock_arrow)) * lock_long;
                                         cosparam = (float)Math.Cos(lock_arrow) * lock_long;
 
@@ -2244,9 +2244,9 @@ namespace XNAseries2
                     //メッセージログ
                     j = 0;
                     {
-                        foreach (string aaa in strCol)
+                        foreach (string logLine in strCol)
                         {
-                            this.Font.Draw(this, aaa, FontStyle.String, 64, 96 + j);
+                            this.Font.Draw(this, logLine, FontStyle.String, 64, 96 + j);
                             j = j + 16;
                         }
                     }
@@ -2584,7 +2584,7 @@ namespace XNAseries2
                                 red *= t.life / (float)(t.option == 2 ? t.maxLife + 200 : t.maxLife);
                             }
                             this.Font.Draw(this, "DAMEGE RATE :" + (100 - (int)(red * 100)), FontStyle.String, 640, 256);
-                            this.Font.Draw(this, "TIME        :" + (int)(timelimit / 60), FontStyle.String, 640, 272);
+                            this.Font.Draw(this, "TIME        :" + (timelimit / 60), FontStyle.String, 640, 272);
                             this.Font.Draw(this, "ECOLOGY     :" + ((-ec + 10000) / 100), FontStyle.String, 640, 288);
                             this.Font.Draw(this, "RED ORE     :" + getOre + "   TOTAL " + id.ore, FontStyle.String, 640, 304);
                             this.Font.Draw(this, "RATING      :" + ((int)((getOre * 100 + (-ec + 10000) / 100 + timelimit / 60 + 100 - red * 100) / 10)), FontStyle.String, 640, 336);
@@ -2712,8 +2712,8 @@ namespace XNAseries2
             preferredWindowWidth = graphics.PreferredBackBufferWidth;
             preferredWindowHeight = graphics.PreferredBackBufferHeight;
 
-            reWidth = preferredWindowWidth / 1024f;
-            reHeight = preferredWindowHeight / 768f;
+            reWidth = preferredWindowWidth / (float)windowWidth;
+            reHeight = preferredWindowHeight / (float)windowHeight;
 
             Console.WriteLine("reWidth:" + reWidth);
             Console.WriteLine("reHeight:" + reHeight);
