@@ -123,13 +123,9 @@ namespace XNAseries2
             {
             }
 
-            Vector2 p;
- 
             // SaveStateMode.None leaves the state set by this batch in place after End.
             g.spBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Texture, SaveStateMode.None);
-            p = new Vector2(0f, 0f);
-            p = new Vector2(mouseX, mouseY);
-            g.spBatch.Draw(g.classMake.mousetexture, p, Color.White);
+            g.spBatch.Draw(g.classMake.mousetexture, new Vector2(mouseX, mouseY), Color.White);
 
             ClassTool.DrawButton(g, true);
             g.spBatch.End();
@@ -279,15 +275,15 @@ namespace XNAseries2
         public void ProcessKeyboard()
         {
             int count = 0;
-            float count2 = (select) * 0.02f;
+            float offset = (select) * 0.02f;
             foreach (ClassParts parts in g.enemy)
             {
                 // Moves 1/10 of the remaining distance per frame toward an offset from the cursor.
-                // count2 starts at select × 0.02 and drops 0.02 per part, so the selected part
+                // offset starts at select × 0.02 and drops 0.02 per part, so the selected part
                 // always gets the offset (-0.01, 0.21, -0.02). With select = 2, part 0 gets
                 // (-0.17, 0.21, 0.02).
-                parts.position += (new Vector3(-0.01f - (count2 * 4) , 0.21f, -0.02f + count2) - (parts.position - g.space.position)) / 10;
-                count2 -= 0.02f;
+                parts.position += (new Vector3(-0.01f - (offset * 4) , 0.21f, -0.02f + offset) - (parts.position - g.space.position)) / 10;
+                offset -= 0.02f;
                 // Rotation is built before rotZ advances, so the selected part's spin shows one
                 // frame later.
                 parts.rotation = Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationX(parts.rotX) * Matrix.CreateRotationY(parts.rotY) * Matrix.CreateRotationZ(parts.rotZ));
@@ -401,8 +397,8 @@ namespace XNAseries2
                 mouseRotY += mouseAddRotY;
                 mouseAddRotX -= mouseAddRotX / 50.0f;
                 mouseAddRotY -= mouseAddRotY / 50.0f;
-                mouseOldX = (float)mouseX;
-                mouseOldY = (float)mouseY;
+                mouseOldX = mouseX;
+                mouseOldY = mouseY;
 
         }
 

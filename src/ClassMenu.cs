@@ -456,7 +456,7 @@ namespace XNAseries2
 	            }
 	            // The cursor's green and blue channels follow the same sine wave as the title
 	            // overlay's alpha.
-	            g.spBatch.Draw(g.classMake.mousetexture, new Vector2(new Vector2((int)mouseX, (int)mouseY).X, new Vector2((int)mouseX, (int)mouseY).Y),
+	            g.spBatch.Draw(g.classMake.mousetexture, new Vector2((int)mouseX, (int)mouseY),
 	                                                new Color(255, (byte)((Math.Sin(count) * 128) + 127), (byte)((Math.Sin(count) * 128) + 127), 255));
 	        }
 	        g.spBatch.End();

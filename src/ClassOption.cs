@@ -91,7 +91,7 @@ namespace XNAseries2
                 soundParts.Sound("soft-c01");
                 optionTexture = Game1.content.Load<Texture2D>("image/option");
             }
-            GamePadState oldPad = GamePad.GetState(g.nowPlayer.controllingPlayer);
+            GamePadState gamePad = GamePad.GetState(g.nowPlayer.controllingPlayer);
             MouseState mouseState = Mouse.GetState();
             mouseX = mouseState.X;
             mouseY = mouseState.Y;
@@ -120,13 +120,13 @@ namespace XNAseries2
             // within 0 to 100. There is no latch here, so holding the stick repeats.
             if (select == 0)
             {
-                if (oldPad.ThumbSticks.Left.X < -0.1f)
+                if (gamePad.ThumbSticks.Left.X < -0.1f)
                 {
                     g.id.mouseSpeed--;
                     if (g.id.mouseSpeed < 0) g.id.mouseSpeed = 0;
                     mainasuFlag = true;
                 }
-                if (oldPad.ThumbSticks.Left.X > 0.1f)
+                if (gamePad.ThumbSticks.Left.X > 0.1f)
                 {
                     g.id.mouseSpeed++;
                     if (g.id.mouseSpeed >= 100) g.id.mouseSpeed = 100;
@@ -135,7 +135,7 @@ namespace XNAseries2
             }
             // Up, or left when not on the slider, moves focus back one and wraps from 0 to 6.
             // keyFlag1 latches the move so a held stick steps only once until it drops below 0.3.
-            if (oldPad.ThumbSticks.Left.Y > 0.3f || ((select != 0) && (oldPad.ThumbSticks.Left.X < -0.3f)))
+            if (gamePad.ThumbSticks.Left.Y > 0.3f || ((select != 0) && (gamePad.ThumbSticks.Left.X < -0.3f)))
             {
                 if (keyFlag1 == false)
                 {
@@ -150,7 +150,7 @@ namespace XNAseries2
             }
             // Down, or right when not on the slider, moves focus forward and wraps from 6 to 0.
             // keyFlag2 latches the same way.
-            if (oldPad.ThumbSticks.Left.Y < -0.3f || ((select != 0) && (oldPad.ThumbSticks.Left.X > 0.3f)))
+            if (gamePad.ThumbSticks.Left.Y < -0.3f || ((select != 0) && (gamePad.ThumbSticks.Left.X > 0.3f)))
             {
                 if (keyFlag2 == false)
                 {
@@ -164,7 +164,7 @@ namespace XNAseries2
                 keyFlag2 = false;
             }
             // Start leaves the screen, but only while the shared A latch is clear.
-            if (oldPad.Buttons.Start == ButtonState.Pressed)
+            if (gamePad.Buttons.Start == ButtonState.Pressed)
             {
                 if (!ClassMenu.AButtonFlag)
                     PushButton(6);
@@ -172,7 +172,7 @@ namespace XNAseries2
             // A presses the focused item once per press. AButtonFlag is a static field of
             // ClassMenu, so if it is still set when this screen opens, nothing fires until A is
             // released.
-            if (oldPad.Buttons.A == ButtonState.Pressed)
+            if (gamePad.Buttons.A == ButtonState.Pressed)
             {
                 if (!ClassMenu.AButtonFlag)
                     PushButton(select);
@@ -239,8 +239,8 @@ namespace XNAseries2
 
             g.spBatch.Begin(SpriteBlendMode.AlphaBlend);
             // For example, an 800x600 window gives 0.78125 on both axes.
-            Game1.reWidth = (float)Game1.preferredWindowWidth / 1024;
-            Game1.reHeight = (float)Game1.preferredWindowHeight / 768;
+            Game1.reWidth = (float)Game1.preferredWindowWidth / Game1.windowWidth;
+            Game1.reHeight = (float)Game1.preferredWindowHeight / Game1.windowHeight;
 
             g.spBatch.Draw(optionTexture,
                 new Rectangle(0, 0, Game1.preferredWindowWidth, Game1.preferredWindowHeight), Color.White);

@@ -301,10 +301,10 @@ namespace XNAseries2
         /// </summary>
         public static Vector3 LookAt(Vector3 from, Vector3 to)
         {
-            float a, yaw;
-            yaw = GetArrow(0, 0, to.Z - from.Z, (float)Math.Pow(Math.Pow(to.X - from.X, 2) + Math.Pow(to.Y - from.Y, 2), 0.5));
-            a = GetArrow(from.X, from.Y, to.X, to.Y);
-            return new Vector3(yaw, 0, a);
+            float yaw, pitch;
+            pitch = GetArrow(0, 0, to.Z - from.Z, (float)Math.Pow(Math.Pow(to.X - from.X, 2) + Math.Pow(to.Y - from.Y, 2), 0.5));
+            yaw = GetArrow(from.X, from.Y, to.X, to.Y);
+            return new Vector3(pitch, 0, yaw);
         }
         /// <summary>
         /// Turns org toward the direction from → to by at most trun radians on each of yaw (Z) and
@@ -447,7 +447,6 @@ namespace XNAseries2
         //点と線分の関係
         public static float GetB(float ax, float ay, float bx, float by, float px, float py)
         {
-            float v;
             float abx = bx - ax;
             float aby = by - ay;
 
@@ -466,8 +465,7 @@ namespace XNAseries2
             //求めたa、bベクトルとapから内積を求める
             float apx = px - ax;
 	        float apy = py - ay;
-            v=abx*apx+aby*apy;
-	        return v;
+            return abx*apx+aby*apy;
         }
 
         /// <summary>
@@ -490,13 +488,12 @@ namespace XNAseries2
         //vec3関係
         public static float PositionLength(Vector3 position)
         {
-            return ((Vector3)position).Length();
+            return position.Length();
         }
 
         public static float GetLong(float x1,float y1,float x2,float y2)
         {
-            float v=(float)(Math.Sqrt(Math.Pow(x1-x2,2)+Math.Pow(y1-y2,2)));
-            return v;
+            return (float)(Math.Sqrt(Math.Pow(x1-x2,2)+Math.Pow(y1-y2,2)));
         }
 
         #region Effect Replacement

@@ -109,7 +109,7 @@ namespace XNAseries2
         /// </summary>
         public void MakeDraw(Game1 g)
         {
-            int num = 0;
+            int index = 0;
             foreach (ClassCore core in g.classMake.useFrame)
             {
                 // Read before selectCore is updated below, so this uses the position left by the
@@ -118,7 +118,7 @@ namespace XNAseries2
                 g.UpdatePosition(ref this.lockonposition, core.body.rotation, 10f);
                 this.selectCore.position = core.body.position;
                 core.body.range = 0f;
-                core.body.position = this.makePosition[num];
+                core.body.position = this.makePosition[index];
                 core.position = core.body.position;
                 // Rebuilt from Euler angles, applied X then Y then Z.
                 core.body.rotation = Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationX(core.body.rotX) * Matrix.CreateRotationY(core.body.rotY) * Matrix.CreateRotationZ(core.body.rotZ));
@@ -127,7 +127,7 @@ namespace XNAseries2
                     core.weapon.Fit();
                     core.weapon.LookAt3();
                 }
-                num++;
+                index++;
             }
         }
         /// <summary>
@@ -136,10 +136,10 @@ namespace XNAseries2
         /// </summary>
         public void MakeProcessKeyboard(Game1 g)
         {
-            int num = 0;
-            // num2 is (select - index) × 0.02 for each entry, so entries are staggered around the
+            int index = 0;
+            // offset is (select - index) × 0.02 for each entry, so entries are staggered around the
             // selected one.
-            float num2 = this.select * 0.02f;
+            float offset = this.select * 0.02f;
             foreach (ClassCore core in g.classMake.useFrame)
             {
                 this.lockonposition = this.selectCore.position;
@@ -162,17 +162,17 @@ namespace XNAseries2
                 // Eases one tenth of the way toward the slot each frame. For the selected entry
                 // the target is x = -0.01 + 4b, z = -0.02. With select 2, entry 0 targets x =
                 // -0.17 + 4b, z = 0.02.
-                this.makePosition[num] = this.makePosition[num] + ((new Vector3(((-0.01f - (num2 * 4f)) + (this.b * 4f)), 0.21f, -0.02f + num2) - this.makePosition[num]) / 10f);
-                core.body.position = this.makePosition[num];
+                this.makePosition[index] = this.makePosition[index] + ((new Vector3(((-0.01f - (offset * 4f)) + (this.b * 4f)), 0.21f, -0.02f + offset) - this.makePosition[index]) / 10f);
+                core.body.position = this.makePosition[index];
                 core.position = core.body.position;
-                num2 -= 0.02f;
+                offset -= 0.02f;
                 core.body.rotation = Quaternion.CreateFromRotationMatrix(Matrix.CreateRotationX(core.body.rotX) * Matrix.CreateRotationY(core.body.rotY) * Matrix.CreateRotationZ(core.body.rotZ));
-                if (num == this.select)
+                if (index == this.select)
                 {
                     // The selected entry spins 0.02 radians per frame, about 314 frames per turn.
                     core.body.rotZ += 0.02f;
                 }
-                num++;
+                index++;
             }
             // Every other frame the colour steps down from 0x84 to 0x7c and wraps back, giving an
             // 18-frame cycle.
@@ -195,19 +195,19 @@ namespace XNAseries2
             {
                 return;
             }
-            GamePadState state = GamePad.GetState(this.controllingPlayer);
+            GamePadState gamePad = GamePad.GetState(this.controllingPlayer);
             // Without mouse input the default state reports no keys down.
-            KeyboardState state2 = new KeyboardState();
+            KeyboardState keyboardState = new KeyboardState();
             if (this.mouseInput)
             {
-                state2 = Keyboard.GetState();
+                keyboardState = Keyboard.GetState();
             }
             if (!this.weaponSelect)
             {
                 // b eases toward 0 on the frame list and toward 0.02 in weapon selection. This
                 // shifts every slot by up to 0.08 in x.
                 this.b += (0f - this.b) / 100f;
-                if (state2.IsKeyDown(Keys.Enter) || (state.Buttons.A == ButtonState.Pressed))
+                if (keyboardState.IsKeyDown(Keys.Enter) || (gamePad.Buttons.A == ButtonState.Pressed))
                 {
                     // Confirm and back each need more than 50 frames since the last action. Moving
                     // left or right also resets count, so a confirm right after moving is ignored.
@@ -223,7 +223,7 @@ namespace XNAseries2
                     this.enterFlag = false;
                 }
                 // Going back is disabled in vs mode.
-                if ((state.Buttons.B == ButtonState.Pressed) && !Game1.vsFlag)
+                if ((gamePad.Buttons.B == ButtonState.Pressed) && !Game1.vsFlag)
                 {
                     if (!this.bFlag && (this.count > 50))
                     {
@@ -236,7 +236,7 @@ namespace XNAseries2
                 {
                     this.bFlag = false;
                 }
-                if (state2.IsKeyDown(Keys.A) || ((state.ThumbSticks.Left.X > 0.1f) || (state.DPad.Left == ButtonState.Pressed)))
+                if (keyboardState.IsKeyDown(Keys.A) || ((gamePad.ThumbSticks.Left.X > 0.1f) || (gamePad.DPad.Left == ButtonState.Pressed)))
                 {
                     if (!this.leftFlag)
                     {
@@ -249,7 +249,7 @@ namespace XNAseries2
                 {
                     this.leftFlag = false;
                 }
-                if (state2.IsKeyDown(Keys.D) || ((state.ThumbSticks.Left.X < -0.1f) || (state.DPad.Right == ButtonState.Pressed)))
+                if (keyboardState.IsKeyDown(Keys.D) || ((gamePad.ThumbSticks.Left.X < -0.1f) || (gamePad.DPad.Right == ButtonState.Pressed)))
                 {
                     if (!this.rightFlag)
                     {
@@ -267,7 +267,7 @@ namespace XNAseries2
             {
                 this.b += (0.02f - this.b) / 100f;
                 // In weapon selection only the gamepad A button confirms, with no count gate.
-                if (state.Buttons.A == ButtonState.Pressed)
+                if (gamePad.Buttons.A == ButtonState.Pressed)
                 {
                     if (!this.enterDFlag && (this.count > 50))
                     {
@@ -280,7 +280,7 @@ namespace XNAseries2
                 {
                     this.enterDFlag = false;
                 }
-                if (!state2.IsKeyDown(Keys.W) && ((state.ThumbSticks.Left.Y >= -0.1f) && (state.DPad.Up != ButtonState.Pressed)))
+                if (!keyboardState.IsKeyDown(Keys.W) && ((gamePad.ThumbSticks.Left.Y >= -0.1f) && (gamePad.DPad.Up != ButtonState.Pressed)))
                 {
                     this.upDFlag = false;
                 }
@@ -295,7 +295,7 @@ namespace XNAseries2
                     }
                     this.upDFlag = true;
                 }
-                if (!state2.IsKeyDown(Keys.S) && ((state.ThumbSticks.Left.Y <= 0.1f) && (state.DPad.Down != ButtonState.Pressed)))
+                if (!keyboardState.IsKeyDown(Keys.S) && ((gamePad.ThumbSticks.Left.Y <= 0.1f) && (gamePad.DPad.Down != ButtonState.Pressed)))
                 {
                     this.downDFlag = false;
                 }
@@ -308,7 +308,7 @@ namespace XNAseries2
                     }
                     this.downDFlag = true;
                 }
-                if (!state2.IsKeyDown(Keys.A) && ((state.ThumbSticks.Left.X >= -0.1f) && (state.DPad.Right != ButtonState.Pressed)))
+                if (!keyboardState.IsKeyDown(Keys.A) && ((gamePad.ThumbSticks.Left.X >= -0.1f) && (gamePad.DPad.Right != ButtonState.Pressed)))
                 {
                     this.leftDFlag = false;
                 }
@@ -320,7 +320,7 @@ namespace XNAseries2
                     }
                     this.leftDFlag = true;
                 }
-                if (state2.IsKeyDown(Keys.D) || ((state.ThumbSticks.Left.X > 0.1f) || (state.DPad.Left == ButtonState.Pressed)))
+                if (keyboardState.IsKeyDown(Keys.D) || ((gamePad.ThumbSticks.Left.X > 0.1f) || (gamePad.DPad.Left == ButtonState.Pressed)))
                 {
                     if (!this.rightDFlag)
                     {
@@ -336,7 +336,7 @@ namespace XNAseries2
             // Holding T for more than 200 consecutive frames swaps the model of team 3's Core part
             // and restarts its animation at Wait. If the model is null, the loop goes on to later
             // parts.
-            if (state2.IsKeyDown(Keys.T))
+            if (keyboardState.IsKeyDown(Keys.T))
             {
                 this.hideKeyCount++;
             }
@@ -380,7 +380,7 @@ namespace XNAseries2
         }
         public void Input(ClassCore space, Game1 g)
         {
-            float val = 64f;
+            float nearestDistance = 64f;
             float x = 0f, y = 0f, z = 0f;
             bool mouseMove = false;
             // Vertical centre of this player's view. In vs mode it is a quarter of the display
@@ -393,12 +393,12 @@ namespace XNAseries2
             {
                 GamePad.SetVibration(this.controllingPlayer, 0f, 0f);
             }
-            MouseState state = new MouseState();
-            KeyboardState state2 = new KeyboardState();
+            MouseState mouseState = new MouseState();
+            KeyboardState keyboardState = new KeyboardState();
             if (this.mouseInput)
             {
-                state = Mouse.GetState();
-                state2 = Keyboard.GetState();
+                mouseState = Mouse.GetState();
+                keyboardState = Keyboard.GetState();
             }
             Vector3 vector;
             vector = new Vector3();
@@ -414,23 +414,23 @@ namespace XNAseries2
             {
                 this.targetrange = 30f;
                 this.lockonCore = null;
-                foreach (ClassCore core2 in g.targetlist)
+                foreach (ClassCore target in g.targetlist)
                 {
-                    if ((core2.amy != space.amy) && (core2.disp.X > 0f))
+                    if ((target.amy != space.amy) && (target.disp.X > 0f))
                     {
                         // Screen distance in pixels from the target to this view's reticle, after
-                        // scaling disp by reWidth and reHeight. val starts at 64, so only targets
+                        // scaling disp by reWidth and reHeight. nearestDistance starts at 64, so only targets
                         // within 64 pixels qualify and the nearest one wins. For example, a target
                         // 20 pixels right of centre locks, and one 70 pixels away does not.
-                        x = (float) Math.Sqrt(Math.Pow((double) ((core2.disp.X * Game1.reWidth) - (Game1.preferredWindowWidth/2)), 2.0) + Math.Pow((double)((core2.disp.Y * Game1.reHeight) - dispy), 2.0));
-                        if (x < val)
+                        x = (float) Math.Sqrt(Math.Pow((double) ((target.disp.X * Game1.reWidth) - (Game1.preferredWindowWidth/2)), 2.0) + Math.Pow((double)((target.disp.Y * Game1.reHeight) - dispy), 2.0));
+                        if (x < nearestDistance)
                         {
-                            val = x;
-                            this.lockonCore = core2;
+                            nearestDistance = x;
+                            this.lockonCore = target;
                             vector = this.lockonCore.body.position;
-                            if (core2.body.range != 0f)
+                            if (target.body.range != 0f)
                             {
-                                this.targetrange = core2.body.range;
+                                this.targetrange = target.body.range;
                             }
                         }
                     }
@@ -484,8 +484,8 @@ namespace XNAseries2
                 // previous value.
                 if (!g.mouseLockFlag)
                 {
-                    this.addMouse.X = (Game1.preferredWindowWidth / 2) - state.X;
-                    this.addMouse.Y = (dispy) - state.Y;
+                    this.addMouse.X = (Game1.preferredWindowWidth / 2) - mouseState.X;
+                    this.addMouse.Y = (dispy) - mouseState.Y;
                     Mouse.SetPosition(Game1.preferredWindowWidth / 2, dispy);
                 }
             }
@@ -524,12 +524,12 @@ namespace XNAseries2
                     Mouse.SetPosition(Game1.preferredWindowWidth / 2, dispy);
                 }
                 g.mouseLockFlag = false;
-                if ((g.mouseX != state.X) || (g.mouseY != state.Y))
+                if ((g.mouseX != mouseState.X) || (g.mouseY != mouseState.Y))
                 {
                     mouseMove = true;
                 }
-                g.mouseX = state.X;
-                g.mouseY = state.Y;
+                g.mouseX = mouseState.X;
+                g.mouseY = mouseState.Y;
             }
             if (g.mouseLockFlag)
             {
@@ -544,22 +544,22 @@ namespace XNAseries2
             this.lockonposition = space.position;
             Matrix parent = Matrix.CreateTranslation(this.lockonposition);
             g.UpdatePosition(ref this.lockonposition, this.lockonrotation, this.targetrange);
-            Vector2 vector3 = g.GetDisp(Game1.device, this.lockonposition, g.projectionMatrix, this.viewMatrix, parent);
+            Vector2 aimDisp = g.GetDisp(Game1.device, this.lockonposition, g.projectionMatrix, this.viewMatrix, parent);
             if (Game1.vsFlag)
-                vector3.Y /= 2;
+                aimDisp.Y /= 2;
             if (!g.mouseLockFlag)
             {
                 if (this.mouseInput)
                 {
                     // Divided by 2000: an aim point 100 pixels right of the cursor adds 0.05
                     // radians to mouseRotX this frame.
-                    this.mouseRotX += (vector3.X - g.mouseX) / 2000f;
-                    this.mouseRotY += (vector3.Y - g.mouseY) / 2000f;
+                    this.mouseRotX += (aimDisp.X - g.mouseX) / 2000f;
+                    this.mouseRotY += (aimDisp.Y - g.mouseY) / 2000f;
                 }
                 else
                 {
-                    this.mouseRotX += (vector3.X - (Game1.preferredWindowWidth / 2f)) / 2000f;
-                    this.mouseRotY += (vector3.Y - dispy) / 2000f;
+                    this.mouseRotX += (aimDisp.X - (Game1.preferredWindowWidth / 2f)) / 2000f;
+                    this.mouseRotY += (aimDisp.Y - dispy) / 2000f;
                 }
                 // Auto-compensation pulls the view toward the locked target. It runs only when
                 // this frame had no stick or mouse movement, no message or tecInfo is showing, the
@@ -593,21 +593,21 @@ namespace XNAseries2
             }
             // The rotations are bounded to ±2π. Jumping from one end to the other keeps the same
             // angle, because 2π and -2π are equivalent.
-            if (this.mouseRotX < -6.2831855f)
+            if (this.mouseRotX < -ClassTool.wPi)
             {
-                this.mouseRotX = 6.2831855f;
+                this.mouseRotX = ClassTool.wPi;
             }
-            if (this.mouseRotX > 6.2831855f)
+            if (this.mouseRotX > ClassTool.wPi)
             {
-                this.mouseRotX = -6.2831855f;
+                this.mouseRotX = -ClassTool.wPi;
             }
-            if (this.mouseRotY < -6.2831855f)
+            if (this.mouseRotY < -ClassTool.wPi)
             {
-                this.mouseRotY = 6.2831855f;
+                this.mouseRotY = ClassTool.wPi;
             }
-            if (this.mouseRotY > 6.2831855f)
+            if (this.mouseRotY > ClassTool.wPi)
             {
-                this.mouseRotY = -6.2831855f;
+                this.mouseRotY = -ClassTool.wPi;
             }
             // Each smoothed value is half the old value plus half the new one. A steady input of
             // 10 gives 5, 7.5, 8.75 and so on.
@@ -668,7 +668,7 @@ namespace XNAseries2
             g.keyLockCount++;
             if (g.keyLockCount >= 50)
             {
-                if ((state2.IsKeyDown(Keys.F) || (g.currentState.Buttons.X == ButtonState.Pressed)) && !Game1.webFlag)
+                if ((keyboardState.IsKeyDown(Keys.F) || (g.currentState.Buttons.X == ButtonState.Pressed)) && !Game1.webFlag)
                 {
                     if (!this.changeKeyFlag)
                     {
@@ -689,7 +689,7 @@ namespace XNAseries2
                 // If the other button has been held for more than 10 frames, this press switches
                 // to view 2 and stores the old view in viewStack. Otherwise leftCount counts how
                 // long the button is held. Past 30 frames, attacks 2 and 1 are pushed every frame.
-                if (((state.LeftButton == ButtonState.Pressed) || (g.currentState.Buttons.RightShoulder == ButtonState.Pressed)) && !g.mouseLockFlag)
+                if (((mouseState.LeftButton == ButtonState.Pressed) || (g.currentState.Buttons.RightShoulder == ButtonState.Pressed)) && !g.mouseLockFlag)
                 {
                     if (this.rightCount > 10)
                     {
@@ -732,7 +732,7 @@ namespace XNAseries2
                 }
                 // Attack 7 is pushed on every frame the button is held. rightCount feeds the view
                 // switch above.
-                if ((state.RightButton == ButtonState.Pressed) || (g.currentState.Buttons.LeftShoulder == ButtonState.Pressed))
+                if ((mouseState.RightButton == ButtonState.Pressed) || (g.currentState.Buttons.LeftShoulder == ButtonState.Pressed))
                 {
                     space.PushAttack(this.targetrange, this.lockonCore, 7);
                     this.rightCount++;
@@ -741,14 +741,14 @@ namespace XNAseries2
                 {
                     this.rightCount = 0;
                 }
-                if (state2.IsKeyDown(Keys.A) || (g.currentState.ThumbSticks.Left.X < -0.1f))
+                if (keyboardState.IsKeyDown(Keys.A) || (g.currentState.ThumbSticks.Left.X < -0.1f))
                 {
                     if (space.attack != Attack.Faint)
                     {
                         space.Left();
                     }
                 }
-                else if (state2.IsKeyDown(Keys.D) || (g.currentState.ThumbSticks.Left.X > 0.1f))
+                else if (keyboardState.IsKeyDown(Keys.D) || (g.currentState.ThumbSticks.Left.X > 0.1f))
                 {
                     if (space.attack != Attack.Faint)
                     {
@@ -763,7 +763,7 @@ namespace XNAseries2
                 // wheel or by W and S: below 0 moves back, above 0 moves forward, and 0 waits.
                 if (space.keyType)
                 {
-                    if ((state.ScrollWheelValue - this.ScrollWheel) > 0)
+                    if ((mouseState.ScrollWheelValue - this.ScrollWheel) > 0)
                     {
                         this.giya++;
                         if (this.giya > 3)
@@ -771,7 +771,7 @@ namespace XNAseries2
                             this.giya = 3;
                         }
                     }
-                    else if ((state.ScrollWheelValue - this.ScrollWheel) < 0)
+                    else if ((mouseState.ScrollWheelValue - this.ScrollWheel) < 0)
                     {
                         this.giya--;
                         if (this.giya < -1)
@@ -779,7 +779,7 @@ namespace XNAseries2
                             this.giya = -1;
                         }
                     }
-                    if (state2.IsKeyDown(Keys.W) || (g.currentState.ThumbSticks.Left.Y > 0.1f))
+                    if (keyboardState.IsKeyDown(Keys.W) || (g.currentState.ThumbSticks.Left.Y > 0.1f))
                     {
                         // Holding W repeats a step up about every 21 frames. Holding S repeats a
                         // step down about every 11 frames, since giyaCount is set to 20 or 10 and
@@ -794,7 +794,7 @@ namespace XNAseries2
                             this.giyaCount = 20;
                         }
                     }
-                    else if (state2.IsKeyDown(Keys.S) || (g.currentState.ThumbSticks.Left.Y < -0.1f))
+                    else if (keyboardState.IsKeyDown(Keys.S) || (g.currentState.ThumbSticks.Left.Y < -0.1f))
                     {
                         if (this.giyaCount < 0)
                         {
@@ -825,11 +825,11 @@ namespace XNAseries2
                 }
                 else
                 {
-                    if (state2.IsKeyDown(Keys.S) || (g.currentState.ThumbSticks.Left.Y < -0.1f))
+                    if (keyboardState.IsKeyDown(Keys.S) || (g.currentState.ThumbSticks.Left.Y < -0.1f))
                     {
                         space.Back();
                     }
-                    else if (state2.IsKeyDown(Keys.W) || (g.currentState.ThumbSticks.Left.Y > 0.1f))
+                    else if (keyboardState.IsKeyDown(Keys.W) || (g.currentState.ThumbSticks.Left.Y > 0.1f))
                     {
                         // forwardCount is 0 only on the first frame of a press, so clickCount
                         // counts separate presses of W. Releasing for more than 20 frames clears
@@ -935,7 +935,7 @@ namespace XNAseries2
                     // while climbing, Fang with W or a strong forward stick, and BoostJamp
                     // otherwise, each needing stamina. In flight, Fly or Wing starts from the
                     // second frame held. Releasing while flying falls.
-                    if (state2.IsKeyDown(Keys.Space) || ((g.currentState.Triggers.Right > 0f) || this.leftStickPress))
+                    if (keyboardState.IsKeyDown(Keys.Space) || ((g.currentState.Triggers.Right > 0f) || this.leftStickPress))
                     {
                         if (space.flyFlag)
                         {
@@ -962,7 +962,7 @@ namespace XNAseries2
                                 }
                                 else if (space.stamina > 0)
                                 {
-                                    if (state2.IsKeyDown(Keys.W) || (g.currentState.ThumbSticks.Left.Y > 0.7f))
+                                    if (keyboardState.IsKeyDown(Keys.W) || (g.currentState.ThumbSticks.Left.Y > 0.7f))
                                     {
                                         space.AttackAction(Attack.Fang);
                                     }
@@ -1007,7 +1007,7 @@ namespace XNAseries2
                     // needs the other's count to be zero.
                     if ((((space.stamina > 0) && (space.attack != Attack.Faint)) && ((space.attack != Attack.Flash) && (space.attack != Attack.DiveIn))) && (((space.attack != Attack.Fire) && (space.attack != Attack.Dive)) && ((space.lockCount <= 0) && (this.dashCount <= 0))))
                     {
-                        if ((state.ScrollWheelValue - this.ScrollWheel) > 0 || leftShoulderPress)
+                        if ((mouseState.ScrollWheelValue - this.ScrollWheel) > 0 || leftShoulderPress)
                         {
                             // Each wheel-up notch or A edge adds one, and the count wraps to 0
                             // past 20. wheelTime2 counts idle frames.
@@ -1089,7 +1089,7 @@ namespace XNAseries2
                     }
                     if (((space.stamina > 0) && (space.attack != Attack.Faint)) && ((((space.attack != Attack.Flash) && (space.attack != Attack.Fire)) && (space.attack != Attack.Dive)) && (this.megaCount <= 0)))
                     {
-                        if ((state.ScrollWheelValue - this.ScrollWheel) < 0 || rightShoulderPress)
+                        if ((mouseState.ScrollWheelValue - this.ScrollWheel) < 0 || rightShoulderPress)
                         {
                             // Each wheel-down notch or trigger edge adds one, wrapping past 20.
                             // While the count is above 0, the body is held in DiveIn.
@@ -1164,7 +1164,7 @@ namespace XNAseries2
                 }
                 // Stored after every use, so all the wheel deltas above compare this frame with
                 // the previous one.
-                this.ScrollWheel = state.ScrollWheelValue;
+                this.ScrollWheel = mouseState.ScrollWheelValue;
                 // heatCount falls by one every fourth CommonCount. overHeatCount resets the weapon
                 // animation only on the frame it reaches 0.
                 if (((g.CommonCount % 4) == 0) && (this.heatCount > 0))
