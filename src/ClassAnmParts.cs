@@ -222,11 +222,8 @@ namespace XNAseries2
             }
 
             //ワールド座標系を作るための行列
-            Matrix matA =
-            Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
-
             //行列を渡して、アニメーターのワールド座標系を設定
-            animator.World = matA;
+            animator.World = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
         }
 
         /// <summary>

@@ -96,15 +96,14 @@ namespace XNAseries2
             }
             nextControllerL = nextControllerU = waitAnime;
 
-            Matrix world = Matrix.CreateTranslation(new Vector3(-1000,10000,1000));
-            animator.World=world;
+            animator.World=Matrix.CreateTranslation(new Vector3(-1000,10000,1000));
 
         }
 
         public override void SetAnm(Attack attack)
         {
 
-            bool flag = false;
+            bool oneShot = false;
 
 
             // Only on a change does this happen. The outgoing controllers become the blend source
@@ -148,7 +147,7 @@ namespace XNAseries2
 
             }
 
-            if (flag)
+            if (oneShot)
             {
                 nextControllerU.IsLooping = false;
                 nextControllerL.IsLooping = false;
@@ -165,8 +164,8 @@ namespace XNAseries2
         /// </summary>
         public override void SetSpeed(float speed)
         {
-            nextControllerU.SpeedFactor = (double)speed;
-            nextControllerL.SpeedFactor = (double)speed;
+            nextControllerU.SpeedFactor = speed;
+            nextControllerL.SpeedFactor = speed;
         }
 
         public override void UpdateAnm()

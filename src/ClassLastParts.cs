@@ -81,15 +81,15 @@ namespace XNAseries2
             Vector3 lightDir = Vector3.Up * 4;
             // With D = -0.0001, the plane is y = 0.0001, just above y = 0.
             Plane ground = new Plane(Vector3.Up,-0.0001f);
-            Vector3 position2;
-            position2 = position;
+            Vector3 shadowPosition;
+            shadowPosition = position;
             // With Z zeroed, the flattened copy is placed at Z 0 instead of at the character's
             // height.
-            position2.Z = 0;
+            shadowPosition.Z = 0;
 
             plusWorld = Matrix.CreateScale(size) *
             Matrix.CreateRotationX((float)Math.PI / 2.0f) *
-            Matrix.CreateFromQuaternion(shadowRotation) * Matrix.CreateTranslation(position2);
+            Matrix.CreateFromQuaternion(shadowRotation) * Matrix.CreateTranslation(shadowPosition);
 
             // The shadow matrix comes first, so the model is flattened in its own space before the
             // scale, the X turn and placement.
@@ -215,8 +215,7 @@ namespace XNAseries2
             nextControllerL = waitAnime;
 
             //表示しない位置に設定
-            Matrix lastTransform = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
-            animator.World = lastTransform;
+            animator.World = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
         }
 
         //アニメーションを設定するメソッド
@@ -225,7 +224,7 @@ namespace XNAseries2
         //０から１へ増加させる
         public override void SetAnm(Attack attack)
         {
-            bool flag = false;
+            bool oneShot = false;
             // Asking for the current attack again returns at once, so a running animation is not
             // restarted.
             if (this.attack != attack)
@@ -247,19 +246,19 @@ namespace XNAseries2
                     nextControllerL = runAnime;
                     break;
                 case XNAseries2.Attack.Faint:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = faintAnime;
                     break;
                 case XNAseries2.Attack.Baby:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = downAnime;
                     break;
                 case XNAseries2.Attack.Jamp:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = jampAnime;
                     break;
                 case XNAseries2.Attack.Punch:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = punchAnime;
                     break;
                 case XNAseries2.Attack.Walk:
@@ -272,7 +271,7 @@ namespace XNAseries2
                     nextControllerL = waitAnime;
                     break;
                 case XNAseries2.Attack.Fire:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = fireAnime;
                     break;
                 case XNAseries2.Attack.None:
@@ -281,7 +280,7 @@ namespace XNAseries2
                     break;
             }
 
-            if (flag)
+            if (oneShot)
             {
                 if (nextControllerL != null)
                 {

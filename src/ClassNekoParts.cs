@@ -132,8 +132,7 @@ namespace XNAseries2
                 pose.CurrentController = waitAnime;
             }
             nextControllerL = waitAnime;
-            Matrix w = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
-            animator.World = w;
+            animator.World = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
         }
 
         /// <summary>
@@ -143,7 +142,7 @@ namespace XNAseries2
         /// </summary>
         public override void SetAnm(Attack attack)
         {
-            bool flag = false;
+            bool oneShot = false;
             if (this.attack != attack)
             {
                 blendControllerL = nextControllerL;
@@ -159,19 +158,19 @@ namespace XNAseries2
                     nextControllerL = runAnime;
                     break;
                 case Attack.Faint:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = faintAnime;
                     break;
                 case Attack.Hit:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = hitAnime;
                     break;
                 case Attack.Jamp:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = jampAnime;
                     break;
                 case Attack.Punch:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = punchAnime;
                     break;
                 case Attack.Walk:
@@ -184,7 +183,7 @@ namespace XNAseries2
                     nextControllerL = waitAnime;
                     break;
                 case Attack.Fire:
-                    flag = true;
+                    oneShot = true;
                     nextControllerL = fireAnime;
                     break;
                 // None keeps the playing clip and blends it into itself.
@@ -193,7 +192,7 @@ namespace XNAseries2
             }
             // The one-shot moves (faint, hit, jamp, punch, fire) stop looping and restart from the
             // beginning. The other moves keep their loop setting and their position.
-            if (flag == true)
+            if (oneShot == true)
             {
                 if (nextControllerL != null)
                 {

@@ -78,8 +78,7 @@ namespace XNAseries2
             nextControllerL = runAnime;
             // The animator starts at a fixed world position far from the origin until its World
             // matrix is set again.
-            Matrix m = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
-            animator.World = m;
+            animator.World = Matrix.CreateTranslation(new Vector3(-1000, 10000, 1000));
         }
 
         public override void SetAnm(Attack attack)
